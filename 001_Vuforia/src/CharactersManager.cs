@@ -107,6 +107,7 @@ public class CharactersManager : MonoBehaviour
             for (int i = 0; i < curCharactersItems.Count; i++)
             {
                 curCharactersItems[i].lastPositionMovement = DateTime.Now;
+                position = curCharactersItems[i].CurrentPosition;
 
                 if (curCharactersItems[i].id == "cyclopass")
                     position = "BEDROOM_LEVEL";

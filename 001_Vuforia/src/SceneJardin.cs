@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using VRStandardAssets.Utils;
 using Vuforia;
 using UnityEngine.UI;
 

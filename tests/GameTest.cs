@@ -1,0 +1,60 @@
+// Each test gets a fresh player: a new world on the host stand-in, empty preferences, its own
+// persistent data folder, and the game's static state as it is when the program starts.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), "tetrok-tests", Guid.NewGuid().ToString("N"));
+
+	private static readonly List<KeyValuePair<FieldInfo, object>> initialStatics = new List<KeyValuePair<FieldInfo, object>>();
+
+	static GameTest ()
+	{
+		foreach (Type type in typeof(LoadingManager).Assembly.GetTypes())
+		{
+			if (type.ContainsGenericParameters) continue;
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!field.IsLiteral && !field.IsInitOnly) initialStatics.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+			}
+		}
+	}
+
+	protected GameTest ()
+	{
+		StartPlayer();
+	}
+
+	/// <summary>A new start of the program on the same persistent data folder.</summary>
+	protected void StartPlayer ()
+	{
+		UnityHost.Reset(saveFolder);
+		// Static fields go back to their first values; the game's lists and items start empty.
+		foreach (var pair in initialStatics)
+		{
+			object value = pair.Value;
+			if (value is Array array) value = array.Clone();
+			else if (value != null && !(value is string) && !value.GetType().IsValueType) value = Activator.CreateInstance(value.GetType());
+			pair.Key.SetValue(null, value);
+		}
+	}
+
+	public void Dispose ()
+	{
+		if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
+	}
+
+	/// <summary>Registers a scene's builder and loads it, as the player does.</summary>
+	protected static void Load (int index, Action build)
+	{
+		UnityHost.scenes[index] = build;
+		UnityHost.LoadScene(index);
+	}
+}

@@ -1,0 +1,40 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : GameTest
+{
+	[Fact]
+	public void FirstStartBuildsTheTetroksAndTheInventoryFromThePresetsAndSavesThem ()
+	{
+		Load(0, Scenes.Menu);
+		UnityHost.Run(1f);
+
+		Assert.Equal(new[] { "cyclopass", "narborok", "kryzelyf", "aquapass", "bubbledrok", "epouvante", "poussifere", "chauvesotrouille" },
+			CharactersManager.curCharactersItems.Select(c => c.id));
+		Assert.True(File.Exists(Path.Combine(saveFolder, "charactersInfo.dat")));
+		Assert.True(File.Exists(Path.Combine(saveFolder, "holesInfo.dat")));
+		Assert.Equal("Clé", InventoryManager.Instance.GetItemPresets(InventoryItemConstants.KEY_ID).itemName);
+		Assert.StartsWith("Bienvenue", GameObject.Find("WelcomePanel").GetComponentInChildren<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
+	public void SecondStartReadsTheSavesBack ()
+	{
+		Load(0, Scenes.Menu);
+		InventoryManager.Instance.AddToInventory(InventoryItemConstants.KEY_ID, 3);
+		InventoryManager.Instance.PersistInventory();
+		CharactersManager.EvolCharacter("narborok");
+		CharactersManager.SaveCharacters();
+		UnityHost.Quit();
+
+		StartPlayer();
+		Load(0, Scenes.Menu);
+		UnityHost.Frames(2);
+
+		Assert.Equal(3, InventoryManager.Instance.GetItemQuantity(InventoryItemConstants.KEY_ID));
+		Assert.Equal(1, CharactersManager.RecupCharacter("narborok").evolution);
+		Assert.Equal("narborok1(Clone)", GameObject.Find("CaseCompagnie0").transform.GetChild(0).name);
+	}
+}
