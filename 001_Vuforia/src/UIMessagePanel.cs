@@ -53,6 +53,7 @@ public class UIMessagePanel : MonoBehaviour {
 			}
 
 			mAnimator.SetBool("show", show);
+			isShown = show;
 
 			if (onVisibilityChanged != null) {
 				

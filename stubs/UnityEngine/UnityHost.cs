@@ -38,6 +38,10 @@ namespace UnityEngine
 			scenes.Clear();
 			prefabs.Clear();
 			log.Clear();
+			Analytics.Analytics.sent.Clear();
+			EventSystems.EventSystem.current = null;
+			GooglePlayDownloader.expansionFolder = null;
+			GooglePlayDownloader.fetchRequested = false;
 			pendingScene = -1;
 			pendingOperation = null;
 			Time.Reset();
