@@ -242,6 +242,7 @@ public class NavigationTests : GameTest
 		Assert.Equal("kryzelyf1(Clone)", GameObject.Find("CaseCompagnie2").transform.GetChild(0).name);
 		Assert.Null(GameObject.Find("ShowWelcomeButton"));
 
+		UnityHost.Quit();
 		StartPlayer();
 		Load(0, Scenes.Menu);
 		UnityHost.Run(1f);
