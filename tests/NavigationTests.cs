@@ -250,3 +250,155 @@ public class NavigationTests : GameTest
 		Assert.Equal(3, CharactersManager.OwnTetrok().Count);
 	}
 }
+
+public class MainMenuTests : GameTest
+{
+	private static void IdCard ()
+	{
+		Scenes.Menu();
+		GameObject canvas = GameObject.Find("CanvasPrincipal");
+		Make("MesTetroksPanel", canvas, typeof(CanvasGroup));
+		Make("MesTetroksId", canvas, typeof(CanvasGroup));
+		Make("photoId", canvas);
+		foreach (string text in new[] { "nomId", "typeId", "niveauId" }) Make(text, canvas, typeof(Text));
+		for (int i = 1; i <= 7; i++) Make("Trophee" + i, canvas, typeof(Image));
+		for (int i = 1; i <= 3; i++) { Make("Familier" + i, canvas, typeof(Image)); Make("Familierback" + i, canvas, typeof(Image)); }
+		UnityHost.Prefab("narborokID1", go => go.AddComponent<RectTransform>());
+		UnityHost.Prefab("ouiRelacher", go => go.AddComponent<Relacher>());
+		UnityHost.Prefab("nonRelacher", go => go.AddComponent<Relacher>());
+	}
+
+	private static void OwnNarborokWithTwoTrophiesAndAPet ()
+	{
+		CharactersManager.EvolCharacter("narborok");
+		CharactersManager.RecupCharacter("aquapass").isCapture = true;
+		CharactersManager.SaveCharacters();
+		InventoryManager.Instance.AddToInventory(5200, 1);
+		InventoryManager.Instance.AddToInventory(5300, 1);
+		InventoryManager.Instance.AddToInventory(7100, 1);
+	}
+
+	[Fact]
+	public void MenuShowsTheTetroksAndTheIdCardWithTrophiesAndPets ()
+	{
+		Load(0, IdCard);
+		OwnNarborokWithTwoTrophiesAndAPet();
+		Load(0, IdCard);
+		UnityHost.Frames(1);
+		Assert.Equal("narborok1(Clone)", GameObject.Find("CaseCompagnie0").transform.GetChild(0).name);
+		Assert.Equal("aquapassMenu(Clone)", GameObject.Find("CaseSauvage0").transform.GetChild(0).name);
+
+		GameObject.Find("SceneMenu").GetComponent<SceneMenu>().OpenIDMenu("narborok");
+		Assert.Equal("Narborok", GameObject.Find("nomId").GetComponent<Text>().text);
+		Assert.Equal("narborok", GameObject.Find("typeId").GetComponent<Text>().text);
+		Assert.Equal("1", GameObject.Find("niveauId").GetComponent<Text>().text);
+		Assert.Equal(new[] { 1f, 1f, 0f, 0f, 0f, 0f, 0f }, Enumerable.Range(1, 7).Select(i => GameObject.Find("Trophee" + i).GetComponent<Image>().color.a));
+		Assert.Equal(1f, GameObject.Find("Familier1").GetComponent<Image>().color.a);
+		Assert.Equal(new[] { 0f, 1f, 1f }, Enumerable.Range(1, 3).Select(i => GameObject.Find("Familierback" + i).GetComponent<Image>().color.a));
+		Assert.Equal("photoID", GameObject.Find("narborokID1(Clone)").tag);
+	}
+
+	[Fact]
+	public void InTheCaveATetrokButtonOpensItsIdCard ()
+	{
+		Load(0, IdCard);
+		OwnNarborokWithTwoTrophiesAndAPet();
+		Load(2, () => { IdCard(); GameObject.Find("SceneMenu").name = "menu"; Make("Bouton", null, typeof(CharactersAsButton)); });
+		LoadingManager.Instance.currentLevel = LoadingManager.Level.GROTTE;
+		GameObject.Find("Bouton").GetComponent<CharactersAsButton>().Click("narborok");
+		Assert.Equal("Narborok", GameObject.Find("nomId").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void ReleasingResetsTheTetrokRemovesItsTicketsAndReloadsTheMenu ()
+	{
+		Load(0, IdCard);
+		OwnNarborokWithTwoTrophiesAndAPet();
+		GameObject type = Make("typeId", null, typeof(Text));
+		type.GetComponent<Text>().text = "narborok";
+		var menu = GameObject.Find("SceneMenu").GetComponent<SceneMenu>();
+
+		menu.Relacher(type);
+		Assert.StartsWith("Veux-tu vraiment relâcher narborok", GameObject.Find("TextMessage(Clone)").GetComponentInChildren<Text>().text);
+		GameObject.Find("nonRelacher(Clone)").GetComponent<Relacher>().Non();
+		UnityHost.Run(3f);
+		Assert.Null(GameObject.Find("TextMessage(Clone)"));
+		Assert.Equal(1, CharactersManager.RecupCharacter("narborok").evolution);
+
+		menu.Relacher(type);
+		GameObject.Find("ouiRelacher(Clone)").GetComponent<Relacher>().Oui();
+		UnityHost.Frames(2);
+		Assert.Equal(0, CharactersManager.RecupCharacter("narborok").evolution);
+		Assert.Equal(0, InventoryManager.Instance.GetItemQuantity(5200) + InventoryManager.Instance.GetItemQuantity(7100));
+		Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+		Assert.Empty(CharactersManager.OwnTetrok());
+	}
+
+	[Fact]
+	public void HelpShowsAtMostTwiceAndTheScoreReadsThePrefs ()
+	{
+		PlayerPrefs.SetFloat("Score", 42f);
+		Load(0, () => { Scenes.Menu(); Make("Score", null, typeof(Text), typeof(UIScore)); });
+		var menu = GameObject.Find("SceneMenu").GetComponent<SceneMenu>();
+		for (int i = 0; i < 3; i++) menu.help();
+		UnityHost.Frames(1);
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<CanvasGroup>().Count(g => g.name == "TextMessage(Clone)"));
+		Assert.Equal("Score : 42", GameObject.Find("Score").GetComponent<Text>().text);
+	}
+}
+
+public class DebugPanelTests : GameTest
+{
+	[Fact]
+	public void DebugGridAddsRemovesEvolvesAndSavesEverything ()
+	{
+		Load(0, () =>
+		{
+			Scenes.Managers();
+			GameObject itemTile = UnityHost.Prefab("ItemTile", go => Set(go.AddComponent<Button>().gameObject.AddComponent<UIDebugInventoryItem>(), "countText", Make("Count", go, typeof(Text)).GetComponent<Text>()));
+			GameObject tetrokTile = UnityHost.Prefab("TetrokTile", go => Set(go.AddComponent<Button>().gameObject.AddComponent<UIDebugTetrokItem>(), "levelText", Make("Level", go, typeof(Text)).GetComponent<Text>()));
+			var panel = Make("Debug", null, typeof(DebugInventoryManager)).GetComponent<DebugInventoryManager>();
+			Set(panel, "gridLayout", Make("Grid", panel.gameObject, typeof(RectTransform)).GetComponent<RectTransform>());
+			Set(panel, "debugItem", itemTile.GetComponent<UIDebugInventoryItem>());
+			Set(panel, "debugTetrok", tetrokTile.GetComponent<UIDebugTetrokItem>());
+			foreach (string button in new[] { "modeButton", "allButton", "saveButton" }) Set(panel, button, Make(button, panel.gameObject, typeof(Button)).GetComponent<Button>());
+		});
+		UnityHost.Run(1f);
+		Transform grid = GameObject.Find("Grid").transform;
+		Assert.Equal(0, grid.childCount);
+		UnityHost.Run(1f);
+		Assert.Equal(CharactersManager.curCharactersItems.Count + InventoryManager.Instance.GetPresets().Count, grid.childCount);
+
+		Button key = grid.GetComponentsInChildren<UIDebugInventoryItem>().First(t => GetItemId(t) == InventoryItemConstants.KEY_ID).GetComponent<Button>();
+		key.Press();
+		key.Press();
+		Button narborok = grid.GetComponentsInChildren<UIDebugTetrokItem>()[1].GetComponent<Button>();
+		narborok.Press();
+		Assert.Equal(2, InventoryManager.Instance.GetItemQuantity(InventoryItemConstants.KEY_ID));
+		Assert.Equal(1, CharactersManager.RecupCharacter("narborok").evolution);
+
+		GameObject.Find("modeButton").GetComponent<Button>().Press();
+		key.Press();
+		narborok.Press();
+		Assert.Equal(1, InventoryManager.Instance.GetItemQuantity(InventoryItemConstants.KEY_ID));
+		Assert.Equal(0, CharactersManager.RecupCharacter("narborok").evolution);
+
+		GameObject.Find("modeButton").GetComponent<Button>().Press();
+		GameObject.Find("allButton").GetComponent<Button>().Press();
+		Assert.Equal(10, InventoryManager.Instance.GetItemQuantity(InventoryItemConstants.KEY_ID));
+		Assert.Equal("10", key.GetComponentInChildren<Text>().text);
+		GameObject.Find("saveButton").GetComponent<Button>().Press();
+		Assert.True(File.Exists(Path.Combine(saveFolder, "inventoryInfo.dat")));
+		Assert.All(CharactersManager.curCharactersItems, c => Assert.Equal(1, c.evolution));
+
+		GameObject.Find("modeButton").GetComponent<Button>().Press();
+		GameObject.Find("allButton").GetComponent<Button>().Press();
+		Assert.Equal(0, InventoryManager.Instance.GetItemQuantity(InventoryItemConstants.KEY_ID));
+		Assert.Empty(CharactersManager.OwnTetrok());
+	}
+
+	private static long GetItemId (UIDebugInventoryItem tile)
+	{
+		return ((InventoryItemPresets)typeof(UIDebugInventoryItem).GetField("mCurrentItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tile)).id;
+	}
+}
