@@ -151,6 +151,7 @@ namespace UnityEngine
 				return rect;
 			}
 			c.gameObject = this;
+			UnityHost.SerializedDefaults(c);
 			components.Add(c);
 			UnityHost.ComponentAdded(c);
 			return c;
