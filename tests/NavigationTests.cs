@@ -239,7 +239,7 @@ public class NavigationTests : GameTest
 		foreach (string id in new[] { "cyclopass", "narborok", "kryzelyf" }) GameObject.Find(id).GetComponent<Button>().Press();
 		GameObject.Find("okButton").GetComponent<Button>().Press();
 		UnityHost.Frames(1);
-		Assert.Equal("kryzelyf1(Clone)", GameObject.Find("CaseCompagnie2").transform.GetChild(0).name);
+		Assert.Equal("narborok1(Clone)", GameObject.Find("CaseCompagnie2").transform.GetChild(0).name);
 		Assert.Null(GameObject.Find("ShowWelcomeButton"));
 
 		UnityHost.Quit();
@@ -372,7 +372,7 @@ public class DebugPanelTests : GameTest
 		Button key = grid.GetComponentsInChildren<UIDebugInventoryItem>().First(t => GetItemId(t) == InventoryItemConstants.KEY_ID).GetComponent<Button>();
 		key.Press();
 		key.Press();
-		Button narborok = grid.GetComponentsInChildren<UIDebugTetrokItem>()[1].GetComponent<Button>();
+		Button narborok = grid.GetComponentsInChildren<UIDebugTetrokItem>()[7].GetComponent<Button>();
 		narborok.Press();
 		Assert.Equal(2, InventoryManager.Instance.GetItemQuantity(InventoryItemConstants.KEY_ID));
 		Assert.Equal(1, CharactersManager.RecupCharacter("narborok").evolution);

@@ -11,7 +11,7 @@ public class StartTests : GameTest
 		Load(0, Scenes.Menu);
 		UnityHost.Run(1f);
 
-		Assert.Equal(new[] { "cyclopass", "narborok", "kryzelyf", "aquapass", "bubbledrok", "epouvante", "poussifere", "chauvesotrouille" },
+		Assert.Equal(new[] { "aquapass", "bubbledrok", "epouvante", "poussifere", "chauvesotrouille", "cyclopass", "kryzelyf", "narborok" },
 			CharactersManager.curCharactersItems.Select(c => c.id));
 		Assert.True(File.Exists(Path.Combine(saveFolder, "charactersInfo.dat")));
 		Assert.True(File.Exists(Path.Combine(saveFolder, "holesInfo.dat")));

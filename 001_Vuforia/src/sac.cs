@@ -76,8 +76,8 @@ public class sac : MonoBehaviour {
             results = Resources.Load<Sprite>("Collectibles/trophees " + currentCharacter.id + "/trophee " + currentCharacter.id + numberTrophy);
             rend.sprite = results;
             long idTrophy = 0;
-            InventoryItem tropItem = InventoryManager.Instance.GetItem("Trophee " + currentCharacter.id + " " + numberTrophy);
-            // If no item matches the name, id 0 is added.
+            InventoryItemPresets tropItem = InventoryManager.Instance.GetItemPresets("Trophee " + currentCharacter.id + " " + numberTrophy);
+            // If no preset matches the name, id 0 is added.
             if (tropItem != null) {
                 idTrophy = tropItem.id;
             }

@@ -87,7 +87,10 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
 				}
 			}
-			return found.ToArray();
+			// Typed as the type asked for, so that callers can cast it to that array type.
+			var typed = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 	}
 

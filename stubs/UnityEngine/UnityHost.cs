@@ -239,6 +239,7 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			Time.Advance();
+			ProcessDestroyQueue();
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
 				if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
