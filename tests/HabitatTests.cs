@@ -338,4 +338,117 @@ public class HabitatTests : GameTest
 		Assert.Equal("ARBRE_LEVEL", narborok.CurrentPosition);
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 	}
+
+	private static void Bedroom ()
+	{
+		Managers();
+		TextMessagePrefab();
+		Make("CanvasPrincipal", null, typeof(Canvas));
+		foreach (string room in new[] { "bedroom", "bedroom_vide", "Scores", "Actions", "Button Inventaire close", "Radio Slot" }) Make(room, null);
+		Make("coffre", null, typeof(Animator));
+		Tagged("Mouches", "MOUCHES", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
+		Tagged("Mousse", "MOUSSE2", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
+		for (int e = 1; e <= 4; e++)
+		{
+			Make("Level-" + e, null, typeof(CanvasGroup));
+			Make("Score" + e, null, typeof(Text));
+			foreach (string bar in new[] { "Barre-d-humeur-", "Barre-de-faim-", "Barre-de-sante-", "Barre-d-evolution-" }) Make(bar + e, null, typeof(Scrollbar));
+		}
+		for (int e = 0; e <= 4; e++)
+		{
+			UnityHost.Prefab("cyclopass-level-" + e, go => { go.tag = "Player"; go.AddComponent<Animator>(); go.AddComponent<SpriteRenderer>(); });
+		}
+		Make("Chambre", null, typeof(SceneBedroom));
+	}
+
+	[Fact]
+	public void BedroomVariantShowsTheEmptyRoomBeforeHatchingThenTheTetrokWithItsBars ()
+	{
+		Load(0, Managers);
+		UnityHost.Frames(1);
+		Load(9, Bedroom);
+		UnityHost.Frames(1);
+		Assert.Null(GameObject.Find("bedroom"));
+		Assert.NotNull(GameObject.Find("cyclopass-level-0(Clone)"));
+		Assert.Null(GameObject.Find("Actions"));
+
+		CharactersItem cyclopass = CharactersManager.RecupCharacter("cyclopass");
+		cyclopass.evolution = 2;
+		cyclopass.level = 325f;
+		cyclopass.hunger = 0.8f;
+		cyclopass.lastHeatTime = DateTime.Now.AddHours(-3).AddMinutes(-1);
+		cyclopass.lastWashing = DateTime.Now.AddDays(-2);
+		CharactersManager.SaveCharacters();
+		Load(11, Bedroom);
+		UnityHost.Frames(2);
+		Assert.NotNull(GameObject.Find("cyclopass-level-2(Clone)"));
+		Assert.Null(GameObject.Find("bedroom_vide"));
+		// Three hours away take 0.3 on entry, then the hourly tick of the first frame takes 0.1.
+		Assert.Equal(0.4f, Bar("Barre-de-faim-2"), 3);
+		Assert.Equal(0.5f, Bar("Barre-d-evolution-2"), 3);
+		Assert.Equal(1f, GameObject.Find("Level-2").GetComponent<CanvasGroup>().alpha);
+		Assert.True(GameObject.Find("Mouches").GetComponent<SpriteRenderer>().enabled);
+		Assert.Null(GameObject.Find("Radio Slot"));
+
+		InventoryManager.Instance.AddToInventory(2700, 1);
+		Load(11, Bedroom);
+		UnityHost.Frames(1);
+		Assert.NotNull(GameObject.Find("Radio Slot"));
+		SceneBedroom.CurrentCharacter.level = 460f;
+		UnityHost.Frames(2);
+		Assert.Equal(3, SceneBedroom.CurrentCharacter.evolution);
+		Assert.NotNull(GameObject.Find("cyclopass-level-3(Clone)"));
+		Assert.Null(GameObject.Find("cyclopass-level-2(Clone)"));
+	}
+
+	[Fact]
+	public void ChestCompanionsAndCamerasRunTheirFrames ()
+	{
+		Enter("cyclopass", 1, c => c.lastWashing = DateTime.Now.AddHours(-1));
+		UnityHost.Prefab("Compagnon", go => { go.AddComponent<Animator>(); go.AddComponent<companimal>(); });
+		GameObject pet = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Compagnon"));
+		GameObject walker = Make("Animal", null, typeof(Animator), typeof(animations));
+		GameObject chest = Make("Coffre", null, typeof(Animator), typeof(Fincoffre));
+		GameObject decors = GameObject.Find("decors");
+		decors.transform.localScale = new Vector3(30f, 10f, 1f);
+		GameObject player = GameObject.Find("cyclopass-level-1");
+		player.transform.position = new Vector3(20f, 0f, 0f);
+		var follow = Camera.main.gameObject.AddComponent<camera_scene>();
+		UnityHost.Frames(2);
+		Assert.True(GameObject.Find("Mouches").GetComponent<SpriteRenderer>().enabled);
+		Assert.False(chest.GetComponent<Animator>().GetBool("cache"));
+		Assert.InRange(pet.GetComponent<Animator>().GetInteger("etat"), 0, 4);
+		Assert.Equal(15f - 5f * Screen.width / Screen.height, Camera.main.transform.position.x, 3);
+
+		pet.GetComponent<Animator>().Play("marche1");
+		float x = pet.transform.position.x;
+		pet.SendMessage("OnCollisionEnter", new Collision(Make("mur g", null, typeof(BoxCollider)).GetComponent<BoxCollider>()));
+		UnityHost.Frames(1);
+		Assert.Equal(x + 0.04f, pet.transform.position.x, 4);
+		walker.GetComponent<Animator>().SetInteger("mange", 4);
+		walker.GetComponent<Animator>().Play("attente");
+		UnityHost.Frames(1);
+		Assert.Equal(0, walker.GetComponent<Animator>().GetInteger("mange"));
+		UnityHost.Click(walker);
+		Assert.False(walker.GetComponent<Animator>().GetBool("click"));
+
+		UnityEngine.Object.Destroy(follow);
+		GameObject fond = Make("Fond", null, typeof(SpriteRenderer));
+		fond.transform.localScale = new Vector3(30f, 10f, 1f);
+		Camera.main.transform.position = new Vector3(0f, 0f, -10f);
+		Set(Camera.main.gameObject.AddComponent<SceneCameraController>(), "mainRenderer", fond.GetComponent<SpriteRenderer>());
+		UnityHost.Frames(1);
+		Input.touchList.Add(new UnityEngine.Touch { phase = TouchPhase.Began, position = new Vector2(640f, 360f) });
+		UnityHost.Frame();
+		for (int i = 0; i < 4; i++)
+		{
+			Input.touchList[0] = new UnityEngine.Touch { phase = TouchPhase.Moved, position = new Vector2(640f - 100f * (i + 1), 360f) };
+			UnityHost.Frame();
+		}
+		Input.touchList.Clear();
+		float released = Camera.main.transform.position.x;
+		Assert.True(released > 0f);
+		UnityHost.Run(1f);
+		Assert.Equal(15f - 5f * Screen.width / Screen.height, Camera.main.transform.position.x, 3);
+	}
 }
