@@ -345,10 +345,10 @@ public class combat : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                     GameObject.Find("Object3").GetComponent<Image>().sprite = imageObject3;
 
                     // Slots left at 0 mean a player or enemy id not listed above; GetItem is still
-                    // called with 0.
-                    Objetc1 = InventoryManager.Instance.GetItem(numeroObject1);
-                    Objetc2 = InventoryManager.Instance.GetItem(numeroObject2);
-                    Objetc3 = InventoryManager.Instance.GetItem(numeroObject3);
+                    // called with 0. An item not owned counts as none of it.
+                    Objetc1 = InventoryManager.Instance.GetItem(numeroObject1) ?? new InventoryItem(numeroObject1, 0);
+                    Objetc2 = InventoryManager.Instance.GetItem(numeroObject2) ?? new InventoryItem(numeroObject2, 0);
+                    Objetc3 = InventoryManager.Instance.GetItem(numeroObject3) ?? new InventoryItem(numeroObject3, 0);
 
                     Objetc1.quantity = InventoryManager.Instance.GetItemQuantity(Objetc1.itemName);
                     Objetc2.quantity = InventoryManager.Instance.GetItemQuantity(Objetc2.itemName);
