@@ -46,8 +46,10 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	/// <summary>The host logs exceptions as Unity does; a test fails on any it did not expect.</summary>
 	public void Dispose ()
 	{
+		Assert.DoesNotContain(UnityHost.log, line => line.StartsWith("Exception"));
 		if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
 	}
 

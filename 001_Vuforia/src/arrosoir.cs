@@ -102,7 +102,7 @@ public class arrosoir : MonoBehaviour {
 
         if (capturer == true)
         {
-            if (tirage >= 1 && tirage < 6)
+            if (tirage < 6)
             {
                 quantite = 2;
             }

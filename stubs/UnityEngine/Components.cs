@@ -86,8 +86,19 @@ namespace UnityEngine
 		public float speed = 1f;
 		public RuntimeAnimatorController runtimeAnimatorController;
 
-		/// <summary>What a state's StateMachineBehaviours are: handed the Enter and Exit messages by Play.</summary>
-		public readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+		private readonly Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>>();
+
+		/// <summary>Host: a StateMachineBehaviour on one state, told by Play when the state is entered and left.</summary>
+		public void AddBehaviour (string stateName, StateMachineBehaviour behaviour)
+		{
+			if (!behaviours.ContainsKey(stateName)) behaviours[stateName] = new List<StateMachineBehaviour>();
+			behaviours[stateName].Add(behaviour);
+		}
+
+		private IEnumerable<StateMachineBehaviour> StateBehaviours (string stateName)
+		{
+			return behaviours.TryGetValue(stateName, out List<StateMachineBehaviour> list) ? list.ToList() : new List<StateMachineBehaviour>();
+		}
 
 		public void SetBool (string name, bool value) { parameters[name] = value; }
 		public void SetInteger (string name, int value) { parameters[name] = value; }
@@ -104,11 +115,11 @@ namespace UnityEngine
 		public void Play (string stateName, int layer)
 		{
 			var info = GetCurrentAnimatorStateInfo(0);
-			foreach (StateMachineBehaviour b in behaviours.ToList()) b.OnStateExit(this, info, layer);
+			foreach (StateMachineBehaviour b in StateBehaviours(mState)) b.OnStateExit(this, info, layer);
 			mState = stateName;
 			triggers.Clear();
 			info = GetCurrentAnimatorStateInfo(0);
-			foreach (StateMachineBehaviour b in behaviours.ToList()) b.OnStateEnter(this, info, layer);
+			foreach (StateMachineBehaviour b in StateBehaviours(mState)) b.OnStateEnter(this, info, layer);
 		}
 
 		public void StopPlayback () { }

@@ -387,7 +387,18 @@ namespace UnityEngine
 			while (!finished && stack.Count > 0)
 			{
 				IEnumerator top = stack.Peek();
-				if (!top.MoveNext())
+				bool more;
+				try
+				{
+					more = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					// As in Unity, the exception is logged and the coroutine ends.
+					Debug.LogException(e);
+					break;
+				}
+				if (!more)
 				{
 					stack.Pop();
 					continue;

@@ -240,17 +240,33 @@ namespace UnityEngine.EventSystems
 		public static void Drag (GameObject dragged, Vector2 from, Vector2 to, GameObject dropTarget)
 		{
 			var data = new PointerEventData(current) { position = from, pressPosition = from, pointerDrag = dragged };
-			foreach (IBeginDragHandler h in dragged.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+			Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(data));
 			data.delta = to - from;
 			data.position = to;
 			Input.mousePosition = to;
-			foreach (IDragHandler h in dragged.GetComponents<IDragHandler>()) h.OnDrag(data);
+			Execute<IDragHandler>(dragged, h => h.OnDrag(data));
 			if (dropTarget != null)
 			{
 				data.pointerCurrentRaycast = new RaycastResult { gameObject = dropTarget };
-				foreach (IDropHandler h in dropTarget.GetComponents<IDropHandler>()) h.OnDrop(data);
+				Execute<IDropHandler>(dropTarget, h => h.OnDrop(data));
 			}
-			foreach (IEndDragHandler h in dragged.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+			Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
+		}
+
+		/// <summary>Sends an event to the handlers on an object; as in Unity, an exception is logged.</summary>
+		private static void Execute<T> (GameObject target, Action<T> send)
+		{
+			foreach (T handler in target.GetComponents<T>())
+			{
+				try
+				{
+					send(handler);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+			}
 		}
 	}
 }

@@ -214,7 +214,8 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As in Unity, an exception in a message is logged and the game goes on.
+				Debug.LogException(e.InnerException);
 			}
 			return true;
 		}
