@@ -171,8 +171,6 @@ public class Logic : MonoBehaviour {
 				CurrentCharacter.mood = 1f;
 			CharactersManager.curCharactersItems [num] = CurrentCharacter;
 			CharactersManager.SaveCharacters ();
-			// The score is cleared once added, so it never carries over into the next board.
-			score=0;
 		}
 		//si on a fini le level 7 donc le max
 			else {

@@ -13,7 +13,7 @@ public class Shuffle : MonoBehaviour {
 
 	private List<MemoryCard> mCards = new List<MemoryCard> ();
 
-	// Distribue n*n/2 paires sur n colonnes
+	// Distribue n*n/2 paires sur n colonnes, centrées devant la caméra
 	public void Lancer (int n) {
 		foreach (MemoryCard card in mCards) {
 			if (card) {
@@ -40,7 +40,8 @@ public class Shuffle : MonoBehaviour {
 			GameObject card = new GameObject ("Carte" + i);
 			card.AddComponent<SpriteRenderer> ();
 			card.AddComponent<BoxCollider> ();
-			card.transform.position = new Vector3 ((i % n - (n - 1) / 2f) * spacing, ((n - 1) / 2f - i / n) * spacing, 0f);
+			card.transform.position = new Vector3 (transform.position.x + (i % n - (n - 1) / 2f) * spacing,
+			                                       transform.position.y + ((n - 1) / 2f - i / n) * spacing, 0f);
 			MemoryCard memoryCard = card.AddComponent<MemoryCard> ();
 			memoryCard.cardnumber = numbers [i];
 			mCards.Add (memoryCard);
