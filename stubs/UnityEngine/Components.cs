@@ -424,16 +424,25 @@ namespace UnityEngine
 		public int sortingOrder;
 	}
 
-	/// <summary>The Android bridge: there is no Java here, so the calls give back nothing.</summary>
+	/// <summary>The Android bridge: there is no Java here. Fields and calls answer from values the host
+	/// sets by member name; a Java object asked for is another such bridge object.</summary>
 	public class AndroidJavaObject : IDisposable
 	{
+		public static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
 		public AndroidJavaObject (string className, params object[] args) { }
-		public T Call<T> (string methodName, params object[] args) { return default(T); }
+		public T Call<T> (string methodName, params object[] args) { return Answer<T>(methodName); }
 		public void Call (string methodName, params object[] args) { }
-		public T Get<T> (string fieldName) { return default(T); }
-		public T GetStatic<T> (string fieldName) { return default(T); }
-		public T CallStatic<T> (string methodName, params object[] args) { return default(T); }
+		public T Get<T> (string fieldName) { return Answer<T>(fieldName); }
+		public T GetStatic<T> (string fieldName) { return Answer<T>(fieldName); }
+		public T CallStatic<T> (string methodName, params object[] args) { return Answer<T>(methodName); }
 		public void Dispose () { }
+
+		private static T Answer<T> (string member)
+		{
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(member);
+			return values.TryGetValue(member, out object value) ? (T)value : default(T);
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -219,8 +219,10 @@ namespace UnityEngine
 		{
 			if (name.Contains("/"))
 			{
+				// A path starting with "/" starts at a root object; otherwise at any object.
+				bool fromRoot = name.StartsWith("/");
 				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in UnityHost.SceneObjects().Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == parts[0]))
+				foreach (GameObject root in UnityHost.SceneObjects().Where(g => (!fromRoot || g.transform.parent == null) && g.activeInHierarchy && g.name == parts[0]))
 				{
 					Transform t = root.transform.Find(parts[1]);
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;

@@ -42,6 +42,7 @@ namespace UnityEngine
 			EventSystems.EventSystem.current = null;
 			GooglePlayDownloader.expansionFolder = null;
 			GooglePlayDownloader.fetchRequested = false;
+			AndroidJavaObject.values.Clear();
 			pendingScene = -1;
 			pendingOperation = null;
 			Time.Reset();
@@ -49,6 +50,8 @@ namespace UnityEngine
 			Screen.width = 1280;
 			Screen.height = 720;
 			Application.persistentDataPath = persistentDataPath;
+			Application.dataPath = AppContext.BaseDirectory;
+			Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			Application.isQuitting = false;
 			PlayerPrefs.Reload();
