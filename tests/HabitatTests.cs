@@ -266,6 +266,27 @@ public class HabitatTests : GameTest
 	}
 
 	[Fact]
+	public void CategoryButtonsOpenTheCategoriesAndTheirScrollbar ()
+	{
+		Enter("cyclopass", 1);
+		GameObject categories = Make("categories", null, typeof(Animator), typeof(categoiesInventaire));
+		GameObject scrollbar = Make("ScrollbarCat", null, typeof(Animator));
+		UnityHost.Frames(1);
+		Make("Bouton", null, typeof(InventoryCategories)).GetComponent<InventoryCategories>().clickFood();
+		Assert.True(categories.GetComponent<Animator>().GetBool("click"));
+
+		var menu = categories.GetComponent<categoiesInventaire>();
+		menu.QuickHide();
+		Assert.True(categories.GetComponent<Animator>().GetBool("hide"));
+		Assert.False(categories.GetComponent<Animator>().GetBool("click"));
+		menu.Show();
+		Assert.True(scrollbar.GetComponent<Animator>().GetBool("click"));
+		Assert.False(categories.GetComponent<Animator>().GetBool("hide"));
+		menu.Hide();
+		Assert.False(scrollbar.GetComponent<Animator>().GetBool("click"));
+	}
+
+	[Fact]
 	public void InventoryHintShowsAtMostTwice ()
 	{
 		Enter("cyclopass", 1);

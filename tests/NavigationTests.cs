@@ -83,6 +83,11 @@ public class NavigationTests : GameTest
 		Assert.Equal("SCENE_PANORAMA", report.Key);
 		Assert.Equal(0, report.Value[AnalyticsManager.ANALYTICS_SCENE_AR_NB_TARGETS]);
 		Assert.InRange((int)report.Value[AnalyticsManager.ANALYTICS_SCENE_TIME_SPENT], 1, 3);
+
+		UnityHost.Run(1f);
+		UnityHost.Quit();
+		Assert.Equal("GROTTE", Analytics.sent.Last().Key);
+		Assert.IsType<float>(Analytics.sent.Last().Value[AnalyticsManager.ANALYTICS_SCENE_TIME_SPENT]);
 	}
 
 	[Fact]
@@ -296,6 +301,21 @@ public class MainMenuTests : GameTest
 		Assert.Equal(1f, GameObject.Find("Familier1").GetComponent<Image>().color.a);
 		Assert.Equal(new[] { 0f, 1f, 1f }, Enumerable.Range(1, 3).Select(i => GameObject.Find("Familierback" + i).GetComponent<Image>().color.a));
 		Assert.Equal("photoID", GameObject.Find("narborokID1(Clone)").tag);
+
+		GameObject main = GameObject.Find("MainPanel");
+		GameObject sub = Make("Options", null, typeof(CanvasGroup));
+		sub.GetComponent<CanvasGroup>().alpha = 0f;
+		var menu = GameObject.Find("SceneMenu").GetComponent<SceneMenu>();
+		menu.ouvrirSSMenu(sub);
+		Assert.False(main.GetComponent<CanvasGroup>().blocksRaycasts);
+		UnityHost.Run(1f);
+		Assert.Equal(1f, sub.GetComponent<CanvasGroup>().alpha, 3);
+		Assert.Equal(0f, main.GetComponent<CanvasGroup>().alpha, 3);
+		menu.fermerSSMenu(sub);
+		Assert.True(main.GetComponent<CanvasGroup>().blocksRaycasts);
+		UnityHost.Run(1f);
+		Assert.Equal(0f, sub.GetComponent<CanvasGroup>().alpha, 3);
+		Assert.False(sub.GetComponent<CanvasGroup>().blocksRaycasts);
 	}
 
 	[Fact]
