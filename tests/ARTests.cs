@@ -33,7 +33,7 @@ public class ARTests : GameTest
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 		Make("_TargetManager", null, typeof(TargetManager));
-		GameObject canvas = Make("Canvas", null, typeof(Canvas));
+		GameObject canvas = Make("Canvas", null);
 		GameObject chest = Make("Coffre", canvas, typeof(RectTransform), typeof(Image), typeof(UIChest));
 		Set(chest.GetComponent<UIChest>(), "spriteOpened", new Sprite { name = "spriteOpened" });
 		Set(chest.GetComponent<UIChest>(), "spriteClosed", new Sprite { name = "spriteClosed" });

@@ -22,7 +22,7 @@ public class ExplorationTests : GameTest
 	{
 		Managers();
 		TextMessagePrefab();
-		Make("CanvasPrincipal", null, typeof(Canvas));
+		Make("CanvasPrincipal", null);
 		Make("MainPanel", null, typeof(RectTransform));
 		Tagged("arbre", null, "combat", typeof(SceneExplorations));
 		Make("Score0", null, typeof(Text));

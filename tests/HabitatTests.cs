@@ -36,7 +36,7 @@ public class HabitatTests : GameTest
 	{
 		Managers();
 		TextMessagePrefab();
-		Make("CanvasPrincipal", null, typeof(Canvas));
+		Make("CanvasPrincipal", null);
 		Make("EventSystem", null, typeof(EventSystem));
 		Panel("Panel_Message");
 		Panel("Panel_Message_Button");
@@ -364,7 +364,7 @@ public class HabitatTests : GameTest
 	{
 		Managers();
 		TextMessagePrefab();
-		Make("CanvasPrincipal", null, typeof(Canvas));
+		Make("CanvasPrincipal", null);
 		foreach (string room in new[] { "bedroom", "bedroom_vide", "Scores", "Actions", "Button Inventaire close", "Radio Slot" }) Make(room, null);
 		Make("coffre", null, typeof(Animator));
 		Tagged("Mouches", "MOUCHES", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));

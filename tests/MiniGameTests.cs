@@ -13,7 +13,7 @@ public class MiniGameTests : GameTest
 	{
 		Managers();
 		TextMessagePrefab();
-		Make("CanvasPrincipal", null, typeof(Canvas));
+		Make("CanvasPrincipal", null);
 		Make("essais", null, typeof(Text));
 		Make("son-combat", null, typeof(AudioSource));
 		Make("son-combat-gagne", null, typeof(AudioSource));
@@ -142,7 +142,7 @@ public class MiniGameTests : GameTest
 	{
 		Managers();
 		TextMessagePrefab();
-		Make("CanvasPrincipal", null, typeof(Canvas));
+		Make("CanvasPrincipal", null);
 		for (int e = 1; e <= 4; e++) Make("cyclopass" + e, null, typeof(SpriteRenderer));
 		Make("Jeu", null, typeof(jump));
 		UnityHost.Prefab("ButtonJump", go => Make("Retour", go, typeof(Button), typeof(BoutonRetourMiniJeux)));

@@ -13,7 +13,7 @@ public class OutdoorTests : GameTest
 	{
 		Managers();
 		TextMessagePrefab();
-		Make("CanvasPrincipal", null, typeof(Canvas));
+		Make("CanvasPrincipal", null);
 		Make("MainPanel", null, typeof(RectTransform));
 		Make(score, null, typeof(Text));
 		Make("Barre-de-sante", null, typeof(Scrollbar));

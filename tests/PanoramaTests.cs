@@ -29,7 +29,7 @@ public class PanoramaTests : GameTest
 	{
 		Scenes.Managers();
 		TextMessagePrefab();
-		Make("CanvasPrincipal", null, typeof(Canvas));
+		Make("CanvasPrincipal", null);
 		Make("EventSystem", null, typeof(EventSystem));
 		GameObject camera = Make("Main Camera", null, typeof(Camera));
 		camera.tag = "MainCamera";
@@ -218,7 +218,7 @@ public class PanoramaTests : GameTest
 		Load(1, () =>
 		{
 			TextMessagePrefab();
-			Make("CanvasPrincipal", null, typeof(Canvas));
+			Make("CanvasPrincipal", null);
 			foreach (var area in new[] { ("JARDIN_LEVEL", typeof(verouillageJardin)), ("PUITS_LEVEL", typeof(verouillagePuits)), ("LAC_LEVEL", typeof(verouillageLac)) })
 			{
 				GameObject go = Make(area.Item1, null, area.Item2);

@@ -18,18 +18,12 @@ namespace Vuforia
 		public enum Status { UNKNOWN, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
 
 		private readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
-		public string TrackableName = "";
 
 		public Status CurrentStatus { get; private set; } = Status.NOT_FOUND;
 
 		public void RegisterTrackableEventHandler (ITrackableEventHandler handler)
 		{
 			handlers.Add(handler);
-		}
-
-		public bool UnregisterTrackableEventHandler (ITrackableEventHandler handler)
-		{
-			return handlers.Remove(handler);
 		}
 
 		/// <summary>Host: the camera finds or loses the image.</summary>

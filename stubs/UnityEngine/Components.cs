@@ -43,8 +43,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 
 		/// <summary>World box of a unit quad scaled by the transform.</summary>
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size)); } }
@@ -55,27 +53,20 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public int fontSize;
 	}
 
 	public struct AnimatorStateInfo
 	{
 		internal string state;
-		public float normalizedTime;
 		public float length;
 		public bool IsName (string name) { return state == name || (state != null && state.EndsWith("." + name)); }
 	}
-
-	public class RuntimeAnimatorController : Object { }
 
 	/// <summary>Keeps parameters and the current state; the host moves it between states with Play.</summary>
 	public class Animator : Behaviour
@@ -84,7 +75,6 @@ namespace UnityEngine
 		private readonly HashSet<string> triggers = new HashSet<string>();
 		private string mState = "";
 		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
 
 		private readonly Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>>();
 
@@ -124,24 +114,13 @@ namespace UnityEngine
 
 		public void StopPlayback () { }
 
-		public void Rebind () { mState = ""; parameters.Clear(); triggers.Clear(); }
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layer) { return new AnimatorStateInfo { state = mState, length = 1f }; }
-	}
-
-	public class Animation : Behaviour
-	{
-		public bool isPlaying;
-		public void Play () { isPlaying = true; }
-		public void Play (string name) { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
 	}
 
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateMachineEnter (Animator animator, int stateMachinePathHash) { }
 		public virtual void OnStateMachineExit (Animator animator, int stateMachinePathHash) { }
 	}
@@ -155,23 +134,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
-		public Audio.AudioMixerGroup outputAudioMixerGroup;
 		public bool isPlaying { get; private set; }
-		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 
 		public void Play () { isPlaying = true; }
 		public void Stop () { isPlaying = false; }
-		public void Pause () { isPlaying = false; }
-		public void UnPause () { isPlaying = true; }
-		public void PlayOneShot (AudioClip clip) { oneShots.Add(clip); }
-		public void PlayOneShot (AudioClip clip, float volumeScale) { oneShots.Add(clip); }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
 	}
 
 	public struct Ray
@@ -192,9 +158,6 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public Color backgroundColor;
 
 		public Camera () { all.Add(this); }
 
@@ -204,10 +167,6 @@ namespace UnityEngine
 		{
 			get { return all.FirstOrDefault(c => c && c.isActiveAndEnabled && c.gameObject.tag == "MainCamera"); }
 		}
-
-		public static Camera current { get { return main; } }
-
-		public static Camera[] allCameras { get { return all.Where(c => c && c.isActiveAndEnabled).ToArray(); } }
 
 		/// <summary>Movement over the last frame, per second.</summary>
 		public Vector3 velocity { get { return mVelocity; } }
@@ -245,14 +204,6 @@ namespace UnityEngine
 			return new Vector3(((p.x - c.x) / half + aspect) * Screen.height / 2f, ((p.y - c.y) / half + 1f) * Screen.height / 2f, distance);
 		}
 
-		public Vector3 ViewportToWorldPoint (Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
-
-		public Vector3 WorldToViewportPoint (Vector3 p)
-		{
-			Vector3 s = WorldToScreenPoint(p);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		}
-
 		public Vector3 ScreenToViewportPoint (Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
 
 		public Ray ScreenPointToRay (Vector3 p)
@@ -265,7 +216,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -335,8 +285,6 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int (LayerMask mask) { return mask.value; }
 		public static implicit operator LayerMask (int value) { return new LayerMask { value = value }; }
-		public static int NameToLayer (string name) { return name == "UI" ? 5 : 0; }
-		public static int GetMask (params string[] names) { return names.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
 	}
 
 	public static class Physics
@@ -381,21 +329,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity;
-		public bool isKinematic, useGravity = true;
-		public float mass = 1f;
-		public void AddForce (Vector3 force) { velocity += force / mass; }
-	}
-
-	public class Rigidbody2D : Component
-	{
-		public Vector2 velocity;
-		public bool isKinematic;
-		public float gravityScale = 1f;
-		public void AddForce (Vector2 force) { velocity += force; }
-	}
+	public class Rigidbody : Component { }
 
 	public class Collision
 	{
@@ -416,12 +350,6 @@ namespace UnityEngine
 	{
 		public float alpha = 1f;
 		public void SetAlpha (float alpha) { this.alpha = alpha; }
-		public float GetAlpha () { return alpha; }
-	}
-
-	public class Canvas : Behaviour
-	{
-		public int sortingOrder;
 	}
 
 	/// <summary>The Android bridge: there is no Java here. Fields and calls answer from values the host
@@ -455,17 +383,14 @@ namespace UnityEngine
 	{
 		public WWW (string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			if (File.Exists(path)) bytes = File.ReadAllBytes(path);
 			else error = "File not found: " + url;
 		}
 
-		public string url { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public void Dispose () { }
 	}

@@ -137,8 +137,6 @@ namespace UnityEngine
 			if (wasActive != activeInHierarchy) UnityHost.ActivationChanged(this, !wasActive);
 		}
 
-		public bool CompareTag (string tag) { return this.tag == tag; }
-
 		public T AddComponent<T> () where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent (Type type)
@@ -235,8 +233,6 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag (string tag) { return FindWithTag(tag); }
 
 		public static GameObject FindWithTag (string tag) { return UnityHost.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-
-		public static GameObject[] FindGameObjectsWithTag (string tag) { return UnityHost.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -250,7 +246,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-		public bool CompareTag (string tag) { return gameObject.tag == tag; }
 		public T GetComponent<T> () { return gameObject.GetComponent<T>(); }
 		public Component GetComponent (Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent (string type) { return gameObject.GetComponent(type); }
@@ -302,41 +297,11 @@ namespace UnityEngine
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
 
-		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.finished = true; }
-
-		public void StopCoroutine (IEnumerator routine)
-		{
-			foreach (Coroutine co in coroutines) if (co.Runs(routine)) co.finished = true;
-		}
-
-		public void StopCoroutine (string methodName)
-		{
-			foreach (Coroutine co in coroutines) if (co.method == methodName) co.finished = true;
-		}
-
 		public void StopAllCoroutines ()
 		{
 			foreach (Coroutine co in coroutines) co.finished = true;
 			coroutines.Clear();
 		}
-
-		public void Invoke (string methodName, float time)
-		{
-			StartCoroutine(InvokeLater(methodName, time));
-		}
-
-		public void CancelInvoke ()
-		{
-			foreach (Coroutine co in coroutines) if (co.method == "Invoke") co.finished = true;
-		}
-
-		private IEnumerator InvokeLater (string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			UnityHost.Call(this, methodName, new object[0]);
-		}
-
-		public static void print (object message) { Debug.Log(message); }
 	}
 
 	public abstract class YieldInstruction { }
@@ -354,7 +319,6 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly string method;
 		internal bool finished;
 		internal object waitingOn;
 		internal float resumeAt;
@@ -365,9 +329,6 @@ namespace UnityEngine
 		{
 			this.owner = owner;
 			stack.Push(routine);
-			string typeName = routine.GetType().Name;
-			method = typeName.StartsWith("<") ? typeName.Substring(1, typeName.IndexOf('>') - 1) : typeName;
-			if (method == "InvokeLater") method = "Invoke";
 		}
 
 		internal bool Runs (IEnumerator routine) { return stack.Contains(routine); }

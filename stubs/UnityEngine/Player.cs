@@ -15,9 +15,7 @@ namespace UnityEngine
 		public static float frameTime = 1f / 30f;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return frameTime; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float timeScale = 1f;
 		public static int frameCount { get; private set; }
 
@@ -43,7 +41,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
@@ -56,7 +53,7 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition;
 		public static readonly List<Touch> touchList = new List<Touch>();
-		private static readonly HashSet<int> buttonsDown = new HashSet<int>(), buttonsHeld = new HashSet<int>(), buttonsUp = new HashSet<int>();
+		private static readonly HashSet<int> buttonsDown = new HashSet<int>(), buttonsHeld = new HashSet<int>();
 		private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
 		internal static void Reset ()
@@ -65,14 +62,12 @@ namespace UnityEngine
 			touchList.Clear();
 			buttonsDown.Clear();
 			buttonsHeld.Clear();
-			buttonsUp.Clear();
 			keysDown.Clear();
 		}
 
 		internal static void EndFrame ()
 		{
 			buttonsDown.Clear();
-			buttonsUp.Clear();
 			keysDown.Clear();
 		}
 
@@ -80,7 +75,7 @@ namespace UnityEngine
 		public static void SetMouseButton (int button, bool down)
 		{
 			if (down) { buttonsDown.Add(button); buttonsHeld.Add(button); }
-			else { buttonsUp.Add(button); buttonsHeld.Remove(button); }
+			else buttonsHeld.Remove(button);
 		}
 
 		/// <summary>Host: a key is pressed for the next frame.</summary>
@@ -88,18 +83,15 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown (int button) { return buttonsDown.Contains(button); }
 		public static bool GetMouseButton (int button) { return buttonsHeld.Contains(button); }
-		public static bool GetMouseButtonUp (int button) { return buttonsUp.Contains(button); }
 		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains(key); }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch (int index) { return touchList[index]; }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 	}
 
 	public static class Screen
 	{
 		public static int width = 1280;
 		public static int height = 720;
-		public static float dpi = 160f;
 	}
 
 	public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
@@ -122,8 +114,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static bool isEditor { get { return platform.ToString().EndsWith("Editor"); } }
 		public static int loadedLevel { get { return SceneManagement.SceneManager.activeIndex; } }
 
 		public static void Quit () { UnityHost.Quit(); }
@@ -221,7 +211,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { UnityHost.log.Add(message + ""); }
-		public static void LogWarning (object message) { UnityHost.log.Add("Warning: " + message); }
 		public static void LogError (object message) { UnityHost.log.Add("Error: " + message); }
 		public static void LogException (Exception e) { UnityHost.log.Add("Exception: " + e); }
 	}
@@ -230,18 +219,9 @@ namespace UnityEngine
 	public sealed class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class TooltipAttribute : Attribute
 	{
 		public TooltipAttribute (string tooltip) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HeaderAttribute : Attribute
-	{
-		public HeaderAttribute (string header) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -250,25 +230,18 @@ namespace UnityEngine
 		public RangeAttribute (float min, float max) { }
 	}
 
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class RequireComponent : Attribute
-	{
-		public RequireComponent (Type type) { }
-	}
-
 	/// <summary>A scene load in progress: progress moves over a few frames, then the scene switches.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
 		internal int index;
 		public float progress { get; private set; }
 		public bool isDone { get; private set; }
-		public bool allowSceneActivation = true;
 
 		internal void Advance ()
 		{
 			if (isDone) return;
 			progress = Math.Min(0.9f, progress + 0.3f);
-			if (progress >= 0.9f && allowSceneActivation)
+			if (progress >= 0.9f)
 			{
 				UnityHost.pendingOperation = null;
 				progress = 1f;
@@ -284,14 +257,13 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public int buildIndex { get; internal set; }
-		public string name { get; internal set; }
 	}
 
 	public static class SceneManager
 	{
 		internal static int activeIndex = -1;
 
-		public static Scene GetActiveScene () { return new Scene { buildIndex = activeIndex, name = "Scene" + activeIndex }; }
+		public static Scene GetActiveScene () { return new Scene { buildIndex = activeIndex }; }
 
 		/// <summary>Loads at the end of this frame, as Unity does.</summary>
 		public static void LoadScene (int index) { UnityHost.pendingScene = index; }

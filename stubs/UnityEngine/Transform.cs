@@ -76,13 +76,10 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public void Translate (Vector3 translation) { position += translation; }
 		public void Translate (float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Translate (Vector3 translation, Space relativeTo) { Translate(translation); }
-		public void Rotate (Vector3 eulers) { localRotation = Quaternion.Euler(localRotation.eulerAngles + eulers); }
-		public void Rotate (float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public Transform GetChild (int index) { return children[index]; }
 
@@ -102,40 +99,11 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform FindChild (string name) { return Find(name); }
-
-		public bool IsChildOf (Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentRef) if (t == other) return true;
-			return false;
-		}
-
 		public void SetAsLastSibling ()
 		{
 			if (parentRef == null) return;
 			parentRef.children.Remove(this);
 			parentRef.children.Add(this);
-		}
-
-		public void SetAsFirstSibling ()
-		{
-			if (parentRef == null) return;
-			parentRef.children.Remove(this);
-			parentRef.children.Insert(0, this);
-		}
-
-		public void SetSiblingIndex (int index)
-		{
-			if (parentRef == null) return;
-			parentRef.children.Remove(this);
-			parentRef.children.Insert(Math.Min(index, parentRef.children.Count), this);
-		}
-
-		public int GetSiblingIndex () { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
-
-		public void DetachChildren ()
-		{
-			foreach (Transform child in new List<Transform>(children)) child.SetParent(null);
 		}
 
 		public IEnumerator GetEnumerator () { return new List<Transform>(children).GetEnumerator(); }
@@ -147,8 +115,6 @@ namespace UnityEngine
 	{
 		public Vector2 anchoredPosition;
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 offsetMin;
 		public Vector2 offsetMax;

@@ -18,8 +18,6 @@ namespace UnityEngine.Events
 	{
 		private readonly List<Action> listeners = new List<Action>();
 		public void AddListener (Action call) { listeners.Add(call); }
-		public void RemoveListener (Action call) { listeners.Remove(call); }
-		public void RemoveAllListeners () { listeners.Clear(); }
 		public void Invoke () { foreach (Action a in listeners.ToList()) a(); }
 		internal override UnityEventBase Copy () { return (UnityEventBase)Activator.CreateInstance(GetType()); }
 	}
@@ -28,8 +26,6 @@ namespace UnityEngine.Events
 	{
 		private readonly List<Action<T>> listeners = new List<Action<T>>();
 		public void AddListener (Action<T> call) { listeners.Add(call); }
-		public void RemoveListener (Action<T> call) { listeners.Remove(call); }
-		public void RemoveAllListeners () { listeners.Clear(); }
 		public void Invoke (T value) { foreach (Action<T> a in listeners.ToList()) a(value); }
 		internal override UnityEventBase Copy () { return (UnityEventBase)Activator.CreateInstance(GetType()); }
 	}
@@ -43,8 +39,6 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public bool raycastTarget = true;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public void CrossFadeAlpha (float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -52,30 +46,16 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Sprite overrideSprite;
-		public float fillAmount = 1f;
-		public Type type;
-		public bool preserveAspect;
-		public void SetNativeSize () { }
-	}
-
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture;
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } }
 	}
 
 	public class Button : Selectable
@@ -88,14 +68,6 @@ namespace UnityEngine.UI
 		{
 			if (isActiveAndEnabled && interactable) onClick.Invoke();
 		}
-	}
-
-	public class Toggle : Selectable
-	{
-		public class ToggleEvent : UnityEvent<bool> { }
-		public ToggleEvent onValueChanged = new ToggleEvent();
-		private bool mIsOn;
-		public bool isOn { get { return mIsOn; } set { if (mIsOn != value) { mIsOn = value; onValueChanged.Invoke(value); } } }
 	}
 
 	public class Scrollbar : Selectable
@@ -131,9 +103,6 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content;
 		public bool horizontal = true, vertical = true;
-		public Vector2 normalizedPosition;
-		public float horizontalNormalizedPosition, verticalNormalizedPosition;
-		public Vector2 velocity;
 		[NonSerialized] private Vector2 dragStart;
 		[NonSerialized] private Vector2 contentStart;
 
@@ -152,13 +121,6 @@ namespace UnityEngine.UI
 
 		public virtual void OnEndDrag (PointerEventData eventData) { }
 	}
-
-	public class GridLayoutGroup : UIBehaviour
-	{
-		public Vector2 cellSize = new Vector2(100, 100);
-	}
-
-	public class LayoutElement : UIBehaviour { }
 }
 
 namespace UnityEngine.EventSystems
@@ -172,26 +134,15 @@ namespace UnityEngine.EventSystems
 	public interface IDropHandler : IEventSystemHandler { void OnDrop (PointerEventData eventData); }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown (PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp (PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick (PointerEventData eventData); }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter (PointerEventData eventData); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit (PointerEventData eventData); }
 
-	public class BaseEventData
+	public class PointerEventData
 	{
-		public BaseEventData (EventSystem eventSystem) { }
-	}
-
-	public class PointerEventData : BaseEventData
-	{
-		public PointerEventData (EventSystem eventSystem) : base(eventSystem) { }
+		public PointerEventData (EventSystem eventSystem) { }
 		public Vector2 position;
 		public Vector2 delta;
 		public Vector2 pressPosition;
 		public GameObject pointerDrag;
-		public GameObject pointerPress;
-		public GameObject pointerEnter;
 		public RaycastResult pointerCurrentRaycast;
-		public int pointerId;
 	}
 
 	public struct RaycastResult
@@ -199,7 +150,6 @@ namespace UnityEngine.EventSystems
 		public GameObject gameObject;
 		public float distance;
 		public Vector3 worldPosition;
-		public bool isValid { get { return gameObject != null; } }
 	}
 
 	/// <summary>Raycasts a screen point through Camera.main against colliders, nearest first.</summary>
@@ -212,10 +162,6 @@ namespace UnityEngine.EventSystems
 			get { return mCurrent ? mCurrent : (mCurrent = Object.FindObjectOfType<EventSystem>()); }
 			set { mCurrent = value; }
 		}
-
-		public GameObject currentSelectedGameObject;
-
-		public bool IsPointerOverGameObject () { return false; }
 
 		public void RaycastAll (PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
