@@ -39,7 +39,7 @@ public class PanoramaTests : GameTest
 		Set(camera.AddComponent<PanoramaCameraController>(), "mainRenderers", new[] { strip.GetComponent<SpriteRenderer>() });
 		Area("JARDIN_LEVEL", LoadingManager.Level.JARDIN, 5f, new[] { "cyclopass" }, new long[] { 3100 });
 		Area("GROTTE_LEVEL", LoadingManager.Level.GROTTE, -5f);
-		Area("LAC_LEVEL", LoadingManager.Level.LAC, 0f, null, new long[] { 700 });
+		Area("LAC_LEVEL", LoadingManager.Level.LAC, 2f, null, new long[] { 700 });
 		GameObject panel = Make("Panel_Message", null, typeof(Animator), typeof(UIMessagePanel));
 		Make("Text", panel, typeof(Text));
 		Set(Make("UIPanoramaManager", null, typeof(UIPanoramaManager)).GetComponent<UIPanoramaManager>(), "msgPanel", panel.GetComponent<UIMessagePanel>());
@@ -81,9 +81,10 @@ public class PanoramaTests : GameTest
 		InventoryManager.Instance.AddToInventory(700, 1);
 		Open();
 
-		Tap(0f);
+		Tap(2f);
 		UnityHost.Run(0.3f);
 		Assert.True(Camera.main.orthographicSize < 5f);
+		Assert.InRange(Camera.main.transform.position.x, 0.5f, 2f);
 		Assert.Empty(locked);
 		UnityHost.Run(2f);
 		Assert.Equal(LoadingManager.Level.LAC, LoadingManager.Instance.currentLevel);
