@@ -29,8 +29,7 @@ public class ARTests : GameTest
 	private static void Book ()
 	{
 		Managers();
-		GameObject camera = Make("Main Camera", null, typeof(Camera));
-		camera.tag = "MainCamera";
+		GameObject camera = Tagged("Main Camera", null, "MainCamera", typeof(Camera));
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 		Make("_TargetManager", null, typeof(TargetManager));
 		GameObject canvas = Make("Canvas", null);

@@ -10,13 +10,6 @@ using static Scenes;
 // Jobs 12 to 14: exploration, combat, capture.
 public class ExplorationTests : GameTest
 {
-	private static GameObject Tagged (string name, GameObject parent, string tag, params System.Type[] components)
-	{
-		GameObject go = Make(name, parent, components);
-		go.tag = tag;
-		return go;
-	}
-
 	/// <summary>The tree as an exploration scene, with the prefabs that the fight instantiates.</summary>
 	private static void Tree ()
 	{

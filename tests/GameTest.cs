@@ -53,6 +53,32 @@ public abstract class GameTest : IDisposable
 		if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
 	}
 
+	/// <summary>A scene object with a tag.</summary>
+	protected static GameObject Tagged (string name, GameObject parent, string tag, params Type[] components)
+	{
+		GameObject go = Scenes.Make(name, parent, components);
+		go.tag = tag;
+		return go;
+	}
+
+	/// <summary>The prefabs of a reward: "fruit1" to "fruit3", each an image.</summary>
+	protected static void FruitPrefabs ()
+	{
+		for (int i = 1; i <= 3; i++) UnityHost.Prefab("fruit" + i, go => Scenes.Make("Image", go, typeof(SpriteRenderer)));
+	}
+
+	/// <summary>An inventory list of one category under the named scroll view, with its slot and item prefabs.</summary>
+	protected static InventorySlot InventoryList (string scrollView, string category)
+	{
+		GameObject slot = UnityHost.Prefab("Slot", go => { go.AddComponent<RectTransform>(); go.AddComponent<InventorySlot>(); Scenes.Make("Nombre", go, typeof(UnityEngine.UI.Text)); });
+		GameObject item = UnityHost.Prefab("Item", go => { go.AddComponent<RectTransform>(); go.AddComponent<CanvasGroup>(); go.AddComponent<UIItem>(); Scenes.Make("Image", go, typeof(UnityEngine.UI.Image)); });
+		var loader = Scenes.Make("Liste", Scenes.Make(scrollView, null), typeof(InventoryUILoader)).GetComponent<InventoryUILoader>();
+		loader.slotPrefab = slot.GetComponent<InventorySlot>();
+		loader.uiItemPrefab = item.transform;
+		loader.ItemCategorie = category;
+		return loader.slotPrefab;
+	}
+
 	/// <summary>Registers a scene's builder and loads it, as the player does.</summary>
 	protected static void Load (int index, Action build)
 	{

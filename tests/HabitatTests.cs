@@ -24,13 +24,6 @@ public class HabitatTests : GameTest
 		return panel;
 	}
 
-	private static GameObject Tagged (string name, string tag, params Type[] components)
-	{
-		GameObject go = Make(name, null, components);
-		go.tag = tag;
-		return go;
-	}
-
 	/// <summary>The objects of a habitat scene at one evolution, as its scene file holds them.</summary>
 	public static void Habitat (string id, int evolution)
 	{
@@ -40,22 +33,22 @@ public class HabitatTests : GameTest
 		Make("EventSystem", null, typeof(EventSystem));
 		Panel("Panel_Message");
 		Panel("Panel_Message_Button");
-		GameObject camera = Tagged("Main Camera", "MainCamera", typeof(Camera));
+		GameObject camera = Tagged("Main Camera", null, "MainCamera", typeof(Camera));
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 		Make("MainPanel", null, typeof(RectTransform));
 		Make("Scene", null, typeof(scene));
 		for (int e = 1; e <= 4; e++)
 		{
-			Tagged(id + "-level-" + e, "Player", typeof(Animator), typeof(SpriteRenderer)).SetActive(e == evolution);
+			Tagged(id + "-level-" + e, null, "Player", typeof(Animator), typeof(SpriteRenderer)).SetActive(e == evolution);
 			Make("Level-" + e, null, typeof(CanvasGroup)).GetComponent<CanvasGroup>().alpha = 0f;
 			foreach (string bar in new[] { "Barre-d-humeur-", "Barre-de-faim-", "Barre-de-sante-", "Barre-d-evolution-" }) Make(bar + e, null, typeof(Scrollbar));
 			Make("Score" + e, null, typeof(Text));
 		}
-		if (id == "kryzelyf") Tagged("kryzelyf-cocon", "Player", typeof(Animator), typeof(SpriteRenderer));
+		if (id == "kryzelyf") Tagged("kryzelyf-cocon", null, "Player", typeof(Animator), typeof(SpriteRenderer));
 		Make("bouche", null).transform.position = new Vector3(0f, 1f, 0f);
-		Tagged("Mouches", "MOUCHES", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
-		Tagged("Mousse", "MOUSSE2", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
-		Tagged("decors", "decors", typeof(SpriteRenderer));
+		Tagged("Mouches", null, "MOUCHES", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
+		Tagged("Mousse", null, "MOUSSE2", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
+		Tagged("decors", null, "decors", typeof(SpriteRenderer));
 		Make("Radio Slot", null, typeof(Button), typeof(radio));
 		Make("Savon", null, typeof(BoxCollider), typeof(savon));
 		foreach (string sound in new[] { "musique", "Son_Radio", "Son_Radio_1" }) Make(sound, null, typeof(AudioSource));
@@ -63,15 +56,9 @@ public class HabitatTests : GameTest
 		Make("Text", reload, typeof(Text));
 		foreach (string ui in new[] { "Scores", "Actions", "Button Inventaire close" }) Make(ui, null);
 
-		GameObject slot = UnityHost.Prefab("Slot", go => { go.AddComponent<RectTransform>(); go.AddComponent<InventorySlot>(); Make("Nombre", go, typeof(Text)); });
-		GameObject item = UnityHost.Prefab("Item", go => { go.AddComponent<RectTransform>(); go.AddComponent<CanvasGroup>(); go.AddComponent<UIItem>(); Make("Image", go, typeof(Image)); });
-		var loader = Make("Liste", Make("ScrollRectFood", null), typeof(InventoryUILoader)).GetComponent<InventoryUILoader>();
-		loader.slotPrefab = slot.GetComponent<InventorySlot>();
-		loader.uiItemPrefab = item.transform;
-		loader.ItemCategorie = InventoryItemConstants.CAT_FOOD;
-		Make("Drop", null, typeof(InventoryDrop)).GetComponent<InventoryDrop>().slotPrefab = slot.GetComponent<InventorySlot>();
+		Make("Drop", null, typeof(InventoryDrop)).GetComponent<InventoryDrop>().slotPrefab = InventoryList("ScrollRectFood", InventoryItemConstants.CAT_FOOD);
 		UnityHost.Prefab("sac", go => { go.AddComponent<BoxCollider>(); go.AddComponent<SpriteRenderer>(); go.AddComponent<sac>(); });
-		for (int i = 1; i <= 3; i++) UnityHost.Prefab("fruit" + i, go => Make("Image", go, typeof(SpriteRenderer)));
+		FruitPrefabs();
 		UnityHost.Prefab(id + "-level-0", go => go.AddComponent<SpriteRenderer>());
 	}
 
@@ -367,8 +354,8 @@ public class HabitatTests : GameTest
 		Make("CanvasPrincipal", null);
 		foreach (string room in new[] { "bedroom", "bedroom_vide", "Scores", "Actions", "Button Inventaire close", "Radio Slot" }) Make(room, null);
 		Make("coffre", null, typeof(Animator));
-		Tagged("Mouches", "MOUCHES", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
-		Tagged("Mousse", "MOUSSE2", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
+		Tagged("Mouches", null, "MOUCHES", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
+		Tagged("Mousse", null, "MOUSSE2", typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer));
 		for (int e = 1; e <= 4; e++)
 		{
 			Make("Level-" + e, null, typeof(CanvasGroup));

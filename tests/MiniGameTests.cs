@@ -17,8 +17,7 @@ public class MiniGameTests : GameTest
 		Make("essais", null, typeof(Text));
 		Make("son-combat", null, typeof(AudioSource));
 		Make("son-combat-gagne", null, typeof(AudioSource));
-		GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(AudioSource), typeof(Shuffle), typeof(Logic), typeof(ClickController));
-		camera.tag = "MainCamera";
+		GameObject camera = Tagged("Main Camera", null, "MainCamera", typeof(Camera), typeof(AudioSource), typeof(Shuffle), typeof(Logic), typeof(ClickController));
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 		camera.GetComponent<Logic>().decors = Make("decors", null);
 		Make("Jouer", null, typeof(Button), typeof(JouerMemory));
@@ -168,8 +167,7 @@ public class MiniGameTests : GameTest
 	{
 		Load(JumpScene, () =>
 		{
-			GameObject camera = Make("Main Camera", null, typeof(Camera));
-			camera.tag = "MainCamera";
+			Tagged("Main Camera", null, "MainCamera", typeof(Camera));
 			var scrolling = Make("Parcours", null, typeof(ScrollingScriptJump)).GetComponent<ScrollingScriptJump>();
 			scrolling.isLooping = true;
 			for (int i = 0; i < 3; i++) Make("Fruit", scrolling.gameObject, typeof(SpriteRenderer), typeof(BoxCollider)).transform.position = new Vector3(0f, 4f * i, 0f);

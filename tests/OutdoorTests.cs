@@ -17,19 +17,10 @@ public class OutdoorTests : GameTest
 		Make("MainPanel", null, typeof(RectTransform));
 		Make(score, null, typeof(Text));
 		Make("Barre-de-sante", null, typeof(Scrollbar));
-		GameObject camera = Make("Main Camera", null, typeof(Camera));
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0f, 0f, -10f);
-		for (int i = 1; i <= 3; i++) UnityHost.Prefab("fruit" + i, go => Make("Image", go, typeof(SpriteRenderer)));
-		GameObject slot = UnityHost.Prefab("Slot", go => { go.AddComponent<RectTransform>(); go.AddComponent<InventorySlot>(); Make("Nombre", go, typeof(Text)); });
-		GameObject item = UnityHost.Prefab("Item", go => { go.AddComponent<RectTransform>(); go.AddComponent<CanvasGroup>(); go.AddComponent<UIItem>(); Make("Image", go, typeof(Image)); });
-		foreach (var list in new[] { ("ScrollRectFood", InventoryItemConstants.CAT_FOOD), ("ScrollRectGraine", InventoryItemConstants.CAT_SEED) })
-		{
-			var loader = Make("Liste", Make(list.Item1, null), typeof(InventoryUILoader)).GetComponent<InventoryUILoader>();
-			loader.slotPrefab = slot.GetComponent<InventorySlot>();
-			loader.uiItemPrefab = item.transform;
-			loader.ItemCategorie = list.Item2;
-		}
+		Tagged("Main Camera", null, "MainCamera", typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
+		FruitPrefabs();
+		InventoryList("ScrollRectFood", InventoryItemConstants.CAT_FOOD);
+		InventoryList("ScrollRectGraine", InventoryItemConstants.CAT_SEED);
 		foreach (string wild in new[] { "epouvante", "bubbledrok" }) UnityHost.Prefab(wild, go => go.AddComponent<SpriteRenderer>());
 	}
 

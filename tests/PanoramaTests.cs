@@ -31,8 +31,7 @@ public class PanoramaTests : GameTest
 		TextMessagePrefab();
 		Make("CanvasPrincipal", null);
 		Make("EventSystem", null, typeof(EventSystem));
-		GameObject camera = Make("Main Camera", null, typeof(Camera));
-		camera.tag = "MainCamera";
+		GameObject camera = Tagged("Main Camera", null, "MainCamera", typeof(Camera));
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 		GameObject strip = Make("Fond", null, typeof(SpriteRenderer));
 		strip.transform.localScale = new Vector3(30f, 10f, 1f);
