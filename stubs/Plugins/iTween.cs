@@ -45,9 +45,7 @@ public class iTween : MonoBehaviour
 	{
 		Vector3 from = target.transform.position;
 		Vector3 to = (Vector3)args["position"];
-		var tween = new Tween { from = from, to = to, move = true, args = args };
-		if (args.ContainsKey("speed")) tween.time = Vector3.Distance(from, to) / Convert.ToSingle(args["speed"]);
-		Add(target, tween);
+		Add(target, new Tween { from = from, to = to, move = true, args = args });
 	}
 
 	public static void Stop (GameObject target)
@@ -58,7 +56,8 @@ public class iTween : MonoBehaviour
 
 	private static void Add (GameObject target, Tween tween)
 	{
-		if (!tween.move || !tween.args.ContainsKey("speed")) tween.time = tween.args.ContainsKey("time") ? Convert.ToSingle(tween.args["time"]) : 1f;
+		if (tween.args.ContainsKey("speed")) tween.time = Vector3.Distance((Vector3)tween.from, (Vector3)tween.to) / Convert.ToSingle(tween.args["speed"]);
+		else tween.time = tween.args.ContainsKey("time") ? Convert.ToSingle(tween.args["time"]) : 1f;
 		tween.delay = tween.args.ContainsKey("delay") ? Convert.ToSingle(tween.args["delay"]) : 0f;
 		tween.ease = tween.args.ContainsKey("easetype") ? (EaseType)tween.args["easetype"] : EaseType.easeOutExpo;
 		Init(target);

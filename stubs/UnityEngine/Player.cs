@@ -187,9 +187,8 @@ namespace UnityEngine
 			if (UnityHost.prefabs.TryGetValue(path, out GameObject prefab) && type.IsAssignableFrom(typeof(GameObject))) return prefab;
 			if (type == typeof(TextAsset) || type == typeof(Object))
 			{
-				string file = Directory.Exists(Path.GetDirectoryName(Path.Combine(folder, path)))
-					? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(folder, path)), Path.GetFileName(path) + ".*").FirstOrDefault()
-					: null;
+				string directory = Path.GetDirectoryName(Path.Combine(folder, path));
+				string file = Directory.Exists(directory) ? Directory.GetFiles(directory, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 				if (file != null) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 				if (type == typeof(TextAsset)) return null;
 			}

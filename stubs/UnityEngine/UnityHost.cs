@@ -97,12 +97,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Loads a build index at once, as the player does at start.</summary>
-		public static void LoadScene (int index)
-		{
-			SwitchScene(index);
-		}
-
 		internal static void Register (GameObject go)
 		{
 			if (!go.isAsset) objects.Add(go);
@@ -268,7 +262,7 @@ namespace UnityEngine
 			{
 				int index = pendingScene;
 				pendingScene = -1;
-				SwitchScene(index);
+				LoadScene(index);
 			}
 			Camera.EndFrame();
 			Input.EndFrame();
@@ -346,7 +340,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void SwitchScene (int index)
+		/// <summary>Loads a build index at once, as the player does at start and at the end of a frame.</summary>
+		public static void LoadScene (int index)
 		{
 			foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keptOnLoad).ToList())
 			{
