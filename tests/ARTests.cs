@@ -199,6 +199,14 @@ public class ARTests : GameTest
 		Assert.Equal(1, InventoryManager.Instance.GetItemQuantity(2700));
 		Assert.Equal("x1", GameObject.Find("Cles").GetComponentInChildren<Text>().text);
 
+		// What the chest gave is kept at the next start.
+		UnityHost.Quit();
+		StartPlayer();
+		Open();
+		Track(TrackableBehaviour.Status.TRACKED);
+		chestPanel = GameObject.Find("PanneauCoffre");
+		Assert.Equal(1, InventoryManager.Instance.GetItemQuantity(2700));
+		Assert.Equal(1, InventoryManager.Instance.GetItemQuantity(InventoryItemConstants.KEY_ID));
 		Press(ScreenOf("Livre/Coffre livre"));
 		Release(ScreenOf("Livre/Coffre livre"));
 		UnityHost.Run(1f);

@@ -59,6 +59,16 @@ public class InventoryManager : MonoBehaviour
 	void OnDestroy(){
 		appIsQuitting = true; // Ensures that there's no singleton duplication
 	}
+
+	void OnApplicationPause(bool paused){
+		if (paused) {
+			PersistInventory ();
+		}
+	}
+
+	void OnApplicationQuit(){
+		PersistInventory ();
+	}
 		
 	#region Data Loading Logic
 	/*
