@@ -71,6 +71,8 @@ public class ARTests : GameTest
 		UnityHost.Frames(1);
 		UnityHost.scenes[ARScene] = Book;
 		UnityHost.scenes[25] = () => { };
+		// From the panorama, through EMPTY: the AR scene is counted under the level left.
+		UnityHost.LoadScene(1);
 		UnityHost.LoadScene(25);
 		UnityHost.LoadScene(ARScene);
 		UnityHost.Frames(1);

@@ -412,9 +412,11 @@ public class HabitatTests : GameTest
 	[Fact]
 	public void ChestCompanionsAndCamerasRunTheirFrames ()
 	{
+		Load(0, Managers);
+		foreach (long fragment in new long[] { 6800, 6900, 7000 }) InventoryManager.Instance.AddToInventory(fragment, 1);
+		UnityHost.Prefab("companimalCyclopass", go => { go.AddComponent<Animator>(); go.AddComponent<companimal>(); });
 		Enter("cyclopass", 1, c => c.lastWashing = DateTime.Now.AddHours(-1));
-		UnityHost.Prefab("Compagnon", go => { go.AddComponent<Animator>(); go.AddComponent<companimal>(); });
-		GameObject pet = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Compagnon"));
+		GameObject pet = GameObject.Find("companimalCyclopass(Clone)");
 		GameObject walker = Make("Animal", null, typeof(Animator), typeof(animations));
 		GameObject chest = Make("Coffre", null, typeof(Animator), typeof(Fincoffre));
 		GameObject decors = GameObject.Find("decors");

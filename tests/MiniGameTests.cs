@@ -105,6 +105,13 @@ public class MiniGameTests : GameTest
 		Assert.Equal(0.2f + (5 * 2 + 26) / 100f, mood, 3);
 		UnityHost.Run(3f);
 		Assert.Equal(24, Cards().Length);
+		// Board 2 lies beyond the near clip plane of the camera that came closer, where it is drawn and clicked.
+		Assert.All(Cards(), c => Assert.True(c.transform.position.z - Camera.main.transform.position.z > Camera.main.nearClipPlane));
+		pair = Cards().GroupBy(c => c.cardnumber).First().ToArray();
+		Click(pair[0]);
+		Click(pair[1]);
+		UnityHost.Run(1.1f);
+		Assert.Equal(22, Cards().Length);
 	}
 
 	[Fact]

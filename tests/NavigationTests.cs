@@ -73,8 +73,8 @@ public class NavigationTests : GameTest
 		Assert.False(screen.gameObject.activeSelf);
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 		Assert.Equal(LoadingManager.Level.PANORAMA, LoadingManager.Instance.currentLevel);
-		Assert.Equal("SCENE_MENU", Assert.Single(Analytics.sent).Key);
-		Analytics.sent.Clear();
+		// As in Unity, the first scene gets no OnLevelWasLoaded: the menu is not reported.
+		Assert.Empty(Analytics.sent);
 
 		Press(GameObject.Find("Grotte").GetComponent<UILevelLoader>());
 		UnityHost.Run(2f);

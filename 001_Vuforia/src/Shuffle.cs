@@ -13,7 +13,8 @@ public class Shuffle : MonoBehaviour {
 
 	private List<MemoryCard> mCards = new List<MemoryCard> ();
 
-	// Distribue n*n/2 paires sur n colonnes, centrées devant la caméra
+	// Distribue n*n/2 paires sur n colonnes, centrées devant la caméra (à z=10, devant elle aussi
+	// quand Logic.Next la ramène à z=0 pour les plateaux suivants)
 	public void Lancer (int n) {
 		foreach (MemoryCard card in mCards) {
 			if (card) {
@@ -41,7 +42,7 @@ public class Shuffle : MonoBehaviour {
 			card.AddComponent<SpriteRenderer> ();
 			card.AddComponent<BoxCollider> ();
 			card.transform.position = new Vector3 (transform.position.x + (i % n - (n - 1) / 2f) * spacing,
-			                                       transform.position.y + ((n - 1) / 2f - i / n) * spacing, 0f);
+			                                       transform.position.y + ((n - 1) / 2f - i / n) * spacing, 10f);
 			MemoryCard memoryCard = card.AddComponent<MemoryCard> ();
 			memoryCard.cardnumber = numbers [i];
 			mCards.Add (memoryCard);

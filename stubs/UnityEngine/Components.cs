@@ -223,13 +223,14 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		/// <summary>Distance along the ray to this axis-aligned box, or -1.</summary>
+		/// <summary>Distance along the ray to this axis-aligned box, or -1; as in Unity, a ray that starts
+		/// inside the box does not hit it.</summary>
 		internal float Hit (Ray ray)
 		{
 			Vector3 scale = transform.lossyScale;
 			Vector3 c = transform.position + Vector3.Scale(scale, center);
 			Vector3 half = Vector3.Scale(scale, size) * 0.5f;
-			float tMin = 0f, tMax = float.MaxValue;
+			float tMin = float.MinValue, tMax = float.MaxValue;
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] lo = { c.x - Math.Abs(half.x), c.y - Math.Abs(half.y), c.z - Math.Abs(half.z) };
 			float[] hi = { c.x + Math.Abs(half.x), c.y + Math.Abs(half.y), c.z + Math.Abs(half.z) };
@@ -245,7 +246,7 @@ namespace UnityEngine
 				tMax = Math.Min(tMax, Math.Max(t1, t2));
 				if (tMin > tMax) return -1f;
 			}
-			return tMin;
+			return tMin >= 0f ? tMin : -1f;
 		}
 	}
 

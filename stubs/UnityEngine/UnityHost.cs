@@ -248,12 +248,13 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
-				if (mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "Update", new object[0]);
+				// A script created during this frame's Start phase gets its Start before its first Update, next frame.
+				if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "Update", new object[0]);
 			}
 			StepCoroutines(false);
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
-				if (mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "LateUpdate", new object[0]);
+				if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "LateUpdate", new object[0]);
 			}
 			StepCoroutines(true);
 			if (pendingOperation != null) pendingOperation.Advance();
@@ -347,9 +348,11 @@ namespace UnityEngine
 			{
 				DestroyNow(go);
 			}
+			bool firstScene = SceneManager.activeIndex < 0;
 			SceneManager.activeIndex = index;
 			if (scenes.TryGetValue(index, out Action build)) Build(build);
-			Broadcast("OnLevelWasLoaded", index);
+			// As in Unity, the scene that the player starts with gets no OnLevelWasLoaded.
+			if (!firstScene) Broadcast("OnLevelWasLoaded", index);
 		}
 
 		/// <summary>Deep-copies an object or a component's object tree, as Instantiate does.</summary>
