@@ -63,9 +63,7 @@ public class ExplorationTests : GameTest
 		foreach (CharactersItem wild in CharactersManager.curCharactersItems.Where(c => c.category == "tetrok_sauvage")) wild.CurrentPosition = "forest";
 		setUp();
 		CharactersManager.SaveCharacters();
-		LoadingManager.Instance.currentLevel = LoadingManager.Level.ARBRE;
-		Load(3, Tree);
-		UnityHost.Frames(1);
+		LoadLevel(LoadingManager.Level.ARBRE, Tree);
 	}
 
 	private static string Message ()
@@ -108,6 +106,19 @@ public class ExplorationTests : GameTest
 		var offered = Object.FindObjectsOfType<CharactersAsButton>();
 		Assert.Equal("kryzelyf1(Clone)", Assert.Single(offered).name);
 		Assert.False(offered[0].combat);
+	}
+
+	[Fact]
+	public void SendingATetrokExploringMarksItAwayAndLoadsThePanorama ()
+	{
+		Explore(() => CharactersManager.EvolCharacter("narborok"));
+		UnityHost.scenes[1] = () => { };
+		GameObject.Find("narborok1(Clone)").GetComponent<CharactersAsButton>().Click("narborok");
+		UnityHost.Run(2f);
+		CharactersItem narborok = CharactersManager.RecupCharacter("narborok");
+		Assert.True(narborok.isExcurtion);
+		Assert.Equal("ARBRE_LEVEL", narborok.CurrentPosition);
+		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 	}
 
 	[Fact]

@@ -79,6 +79,17 @@ public abstract class GameTest : IDisposable
 		return loader.slotPrefab;
 	}
 
+	/// <summary>Registers a level's builder and loads it as the game does, through LoadingManager and
+	/// EMPTY, then runs the level's first frame.</summary>
+	protected static void LoadLevel (LoadingManager.Level level, Action build)
+	{
+		UnityHost.scenes[(int)level] = build;
+		if (!UnityHost.scenes.ContainsKey((int)LoadingManager.Level.EMPTY)) UnityHost.scenes[(int)LoadingManager.Level.EMPTY] = () => { };
+		LoadingManager.Instance.LoadLevel(level);
+		for (int i = 0; i < 100 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex != (int)level; i++) UnityHost.Frame();
+		UnityHost.Frame();
+	}
+
 	/// <summary>Registers a scene's builder and loads it, as the player does.</summary>
 	protected static void Load (int index, Action build)
 	{

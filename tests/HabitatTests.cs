@@ -72,10 +72,7 @@ public class HabitatTests : GameTest
 		character.lastHeatTime = DateTime.Now;
 		if (setUp != null) setUp(character);
 		CharactersManager.SaveCharacters();
-		int index = Index(id, evolution);
-		LoadingManager.Instance.currentLevel = (LoadingManager.Level)index;
-		Load(index, () => Habitat(id, evolution));
-		UnityHost.Frames(1);
+		LoadLevel((LoadingManager.Level)Index(id, evolution), () => Habitat(id, evolution));
 		return scene.CurrentCharacter;
 	}
 
@@ -332,19 +329,38 @@ public class HabitatTests : GameTest
 	}
 
 	[Fact]
-	public void SendingATetrokExploringMarksItAwayAndLoadsThePanorama ()
+	public void TheSeventhTrophyReloadsTheHabitatToShowTheEnding ()
 	{
-		Enter("narborok", 1);
-		UnityHost.scenes[1] = () => { };
-		UnityHost.scenes[25] = () => { };
-		var button = Make("Choix", Make("Liste", null), typeof(CharactersAsButton)).GetComponent<CharactersAsButton>();
-		LoadingManager.Instance.currentLevel = LoadingManager.Level.ARBRE;
-		button.Click("narborok");
+		Load(0, Managers);
+		for (int n = 1; n <= 6; n++) InventoryManager.Instance.AddToInventory(InventoryManager.Instance.GetItemPresets("Trophee narborok " + n).id, 1);
+		InventoryManager.Instance.AddToInventory(InventoryItemConstants.KEY_ID, InventoryManager.Instance.GetMaxItemQuantity(InventoryItemConstants.KEY_ID));
+		UnityHost.Prefab("NarborokFinit", go => go.AddComponent<SpriteRenderer>());
+		Enter("narborok", 4);
+		for (int seed = 0; seed < 40 && InventoryManager.Instance.GetItemQuantity(5800) == 0; seed++)
+		{
+			UnityEngine.Random.InitState(seed);
+			UnityHost.Click(UnityEngine.Object.Instantiate(Resources.Load<GameObject>("sac")));
+		}
+		Assert.Null(GameObject.Find("NarborokFinit(Clone)"));
 		UnityHost.Run(2f);
-		CharactersItem narborok = CharactersManager.RecupCharacter("narborok");
-		Assert.True(narborok.isExcurtion);
-		Assert.Equal("ARBRE_LEVEL", narborok.CurrentPosition);
-		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+		Assert.NotNull(GameObject.Find("NarborokFinit(Clone)"));
+		Assert.Null(GameObject.Find("Scores"));
+	}
+
+	[Fact]
+	public void EachHabitatsHintShowsTwiceCountedUnderItsName ()
+	{
+		for (int evolution = 1; evolution <= 3; evolution++)
+		{
+			Load(0, Managers);
+			UnityHost.Frames(1);
+			CharactersManager.RecupCharacter("cyclopass").evolution = evolution;
+			int stage = evolution;
+			LoadLevel((LoadingManager.Level)Index("cyclopass", stage), () => { Habitat("cyclopass", stage); Make("Aide", null, typeof(texte123)); });
+			GameObject hint = GameObject.Find("TextMessage(Clone)");
+			Assert.Equal(evolution < 3, hint != null && hint.GetComponentInChildren<Text>().text == TextesManager.LoadTexte("bedroom000"));
+		}
+		Assert.Equal(2, PlayerPrefs.GetInt("BEDROOM"));
 	}
 
 	private static void Bedroom ()
@@ -366,29 +382,36 @@ public class HabitatTests : GameTest
 		{
 			UnityHost.Prefab("cyclopass-level-" + e, go => { go.tag = "Player"; go.AddComponent<Animator>(); go.AddComponent<SpriteRenderer>(); });
 		}
+		InventoryList("ScrollRectFood", InventoryItemConstants.CAT_FOOD);
+		UnityHost.Prefab("sac", go => { go.AddComponent<BoxCollider>(); go.AddComponent<SpriteRenderer>(); go.AddComponent<sac>(); });
+		FruitPrefabs();
+		UnityHost.Prefab("Rappeler", go => { go.AddComponent<Button>(); go.AddComponent<BoutonFenetre>(); });
 		Make("Chambre", null, typeof(SceneBedroom));
+	}
+
+	/// <summary>Cyclopass as the save holds it, then the bedroom variant loaded at its evolution.</summary>
+	private static CharactersItem EnterBedroom (int evolution, Action<CharactersItem> setUp)
+	{
+		Load(0, Managers);
+		UnityHost.Frames(1);
+		CharactersItem cyclopass = CharactersManager.RecupCharacter("cyclopass");
+		cyclopass.evolution = evolution;
+		setUp(cyclopass);
+		CharactersManager.SaveCharacters();
+		LoadLevel((LoadingManager.Level)Index("cyclopass", evolution), Bedroom);
+		return SceneBedroom.CurrentCharacter;
 	}
 
 	[Fact]
 	public void BedroomVariantShowsTheEmptyRoomBeforeHatchingThenTheTetrokWithItsBars ()
 	{
-		Load(0, Managers);
-		UnityHost.Frames(1);
-		Load(9, Bedroom);
-		UnityHost.Frames(1);
+		EnterBedroom(0, c => { });
 		Assert.Null(GameObject.Find("bedroom"));
 		Assert.NotNull(GameObject.Find("cyclopass-level-0(Clone)"));
 		Assert.Null(GameObject.Find("Actions"));
 
-		CharactersItem cyclopass = CharactersManager.RecupCharacter("cyclopass");
-		cyclopass.evolution = 2;
-		cyclopass.level = 325f;
-		cyclopass.hunger = 0.8f;
-		cyclopass.lastHeatTime = DateTime.Now.AddHours(-3).AddMinutes(-1);
-		cyclopass.lastWashing = DateTime.Now.AddDays(-2);
-		CharactersManager.SaveCharacters();
-		Load(11, Bedroom);
-		UnityHost.Frames(2);
+		EnterBedroom(2, c => { c.level = 325f; c.hunger = 0.8f; c.lastHeatTime = DateTime.Now.AddHours(-3).AddMinutes(-1); c.lastWashing = DateTime.Now.AddDays(-2); });
+		UnityHost.Frames(1);
 		Assert.NotNull(GameObject.Find("cyclopass-level-2(Clone)"));
 		Assert.Null(GameObject.Find("bedroom_vide"));
 		// Three hours away take 0.3 on entry, then the hourly tick of the first frame takes 0.1.
@@ -398,15 +421,43 @@ public class HabitatTests : GameTest
 		Assert.True(GameObject.Find("Mouches").GetComponent<SpriteRenderer>().enabled);
 		Assert.Null(GameObject.Find("Radio Slot"));
 
-		InventoryManager.Instance.AddToInventory(2700, 1);
-		Load(11, Bedroom);
-		UnityHost.Frames(1);
-		Assert.NotNull(GameObject.Find("Radio Slot"));
+		// Without the radio, whose slot is already off, the evolution shows its text.
 		SceneBedroom.CurrentCharacter.level = 460f;
 		UnityHost.Frames(2);
 		Assert.Equal(3, SceneBedroom.CurrentCharacter.evolution);
 		Assert.NotNull(GameObject.Find("cyclopass-level-3(Clone)"));
 		Assert.Null(GameObject.Find("cyclopass-level-2(Clone)"));
+		Assert.Equal(TextesManager.LoadTexte("bedroom009"), GameObject.Find("TextMessage(Clone)").GetComponentInChildren<Text>().text);
+
+		InventoryManager.Instance.AddToInventory(2700, 1);
+		EnterBedroom(3, c => { });
+		Assert.NotNull(GameObject.Find("Radio Slot"));
+	}
+
+	[Fact]
+	public void RappelerBringsCyclopassBackInTheBedroomVariant ()
+	{
+		CharactersItem cyclopass = EnterBedroom(1, c => { c.isExcurtion = true; c.lastExcurtion = DateTime.Now.AddHours(-1); c.CurrentPosition = "ILE_LEVEL"; });
+		Assert.Null(GameObject.Find("cyclopass-level-1(Clone)"));
+		UnityHost.Frames(1);
+		GameObject.Find("Rappeler(Clone)").GetComponent<BoutonFenetre>().RappelerTetrok();
+		UnityHost.Frames(1);
+		Assert.False(cyclopass.isExcurtion);
+		Assert.Equal("BEDROOM1_LEVEL", cyclopass.CurrentPosition);
+		Assert.NotNull(GameObject.Find("cyclopass-level-1(Clone)"));
+		Assert.False(scene.rappel);
+	}
+
+	[Fact]
+	public void TheBagInTheBedroomVariantHoldsCyclopasssRewards ()
+	{
+		Enter("narborok", 1);
+		EnterBedroom(1, c => { c.isExcurtion = true; c.lastExcurtion = DateTime.Now.AddHours(-13); });
+		GameObject bag = GameObject.Find("sac(Clone)");
+		UnityHost.Click(bag);
+		var gained = InventoryManager.Instance.GetItems().Values.Where(i => i.quantity > 0).ToList();
+		Assert.NotEmpty(gained);
+		Assert.All(gained, item => Assert.True(new long[] { 104, 602, 3304, 2804, 2509, InventoryItemConstants.KEY_ID }.Contains(item.id) || item.category == "trophee-cyclopass", item.itemName));
 	}
 
 	[Fact]

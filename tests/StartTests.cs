@@ -20,6 +20,29 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void HoursAwayAreTakenOffOnceAndANewTetrokIsNotAway ()
+	{
+		Load(0, Scenes.Menu);
+		UnityHost.Frames(1);
+		foreach (string id in new[] { "cyclopass", "narborok", "kryzelyf" })
+		{
+			Assert.Equal(CharactersManager.RecupCharacterPreset(id).hunger, CharactersManager.RecupCharacter(id).hunger);
+		}
+		CharactersItem narborok = CharactersManager.RecupCharacter("narborok");
+		narborok.hunger = 0.9f;
+		narborok.lastHeatTime = System.DateTime.Now.AddHours(-3).AddMinutes(-1);
+		CharactersManager.SaveCharacters();
+
+		for (int start = 0; start < 2; start++)
+		{
+			StartPlayer();
+			Load(0, Scenes.Menu);
+			UnityHost.Frames(1);
+			Assert.Equal(0.6f, CharactersManager.RecupCharacter("narborok").hunger, 3);
+		}
+	}
+
+	[Fact]
 	public void SecondStartReadsTheSavesBack ()
 	{
 		Load(0, Scenes.Menu);

@@ -139,6 +139,9 @@ public class CharactersManager : MonoBehaviour
 
 
             DateTime returnTime = c.lastHeatTime;
+            // A tetrok never fed is not away
+            if (returnTime == DateTime.MinValue)
+                continue;
             TimeSpan timeSpan = CurTime - returnTime;
             int hoursDif = timeSpan.Hours;
             
@@ -153,6 +156,8 @@ public class CharactersManager : MonoBehaviour
             c.hunger = newHungerValue;
             c.mood = newMoodValue;
             c.health = (newHungerValue + newMoodValue) / 2;
+            // Each hour away counts once: the habitat takes off only what is left when it opens
+            c.lastHeatTime = returnTime.AddHours(hoursDif);
         }
 
         SaveCharacters();

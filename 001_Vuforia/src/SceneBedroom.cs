@@ -37,7 +37,7 @@ public class SceneBedroom : MonoBehaviour
     void Start()
     {
         instantiate = false;
-        rappel = false;
+        scene.rappel = false;
 
         s_characters = CharactersManager.curCharactersItems;
         // If no entry is named "Cyclopass", CurrentCharacter keeps its previous value, or stays
@@ -48,6 +48,7 @@ public class SceneBedroom : MonoBehaviour
             {
                 j = i;
                 CurrentCharacter = s_characters[i];
+                scene.CurrentCharacter = CurrentCharacter;
             }
         }
 
@@ -290,7 +291,7 @@ public class SceneBedroom : MonoBehaviour
 
             // Set from outside by the recall button. It ends the excursion at once and clears
             // lastExcurtion so the 12-hour check cannot fire again.
-            if (rappel)
+            if (scene.rappel)
             {
                 var rappe = Instantiate(Resources.Load(CurrentCharacter.id + "-level-" + CurrentCharacter.evolution, typeof(GameObject))) as GameObject;
                 instantiate = true;
@@ -298,7 +299,7 @@ public class SceneBedroom : MonoBehaviour
                 CurrentCharacter.lastExcurtion = DateTime.MinValue;
                 CurrentCharacter.CurrentPosition = GameObject.Find("_LoadingManager").GetComponent<LoadingManager>().currentLevel + "_LEVEL";
                 CharactersManager.SaveCharacters();
-                rappel = false;
+                scene.rappel = false;
             }
 
             // The chest opens only after more than 5 frames, which gives the scene objects time to
@@ -555,7 +556,7 @@ public class SceneBedroom : MonoBehaviour
         
         
         // The radio slot is shown only if inventory item 2700 is owned.
-        if (ok == false)
+        if (ok == false && GameObject.Find("Radio Slot"))
             GameObject.Find("Radio Slot").SetActive(false);
 
         GameObject.Find("Score" + CurrentCharacter.evolution).GetComponent<Text>().text = "Score : " + PlayerPrefs.GetFloat("Score");

@@ -331,7 +331,7 @@ public class sac : MonoBehaviour {
 
         if (finished)
         {
-            LoadingManager.Instance.LoadLevel(LoadingManager.Instance.currentLevel);
+            LoadingManager.Instance.LoadLevel(LoadingManager.Instance.currentLevel, true);
         }
 
         // Refreshes the food list so newly added items show at once.

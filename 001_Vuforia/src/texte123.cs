@@ -10,7 +10,8 @@ public class texte123 : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 
-        level = GameObject.Find("_LoadingManager").GetComponent<LoadingManager>().currentLevel.ToString();
+        // Un habitat est compté sous son nom, sans le chiffre de son stade (BEDROOM2 -> BEDROOM)
+        level = GameObject.Find("_LoadingManager").GetComponent<LoadingManager>().currentLevel.ToString().TrimEnd('0', '1', '2', '3', '4');
         nbAff = PlayerPrefs.GetInt(level);
         newAff = 0;
 
