@@ -10,14 +10,14 @@ using static Scenes;
 // Jobs 12 to 14: exploration, combat, capture.
 public class ExplorationTests : GameTest
 {
-	/// <summary>The tree as an exploration scene, with the prefabs that the fight instantiates.</summary>
-	private static void Tree ()
+	/// <summary>An exploration scene (the tree, the grotte...), with the prefabs that the fight instantiates.</summary>
+	private static void Place (string place)
 	{
 		Managers();
 		TextMessagePrefab();
 		Make("CanvasPrincipal", null);
 		Make("MainPanel", null, typeof(RectTransform));
-		Tagged("arbre", null, "combat", typeof(SceneExplorations));
+		Tagged(place, null, "combat", typeof(SceneExplorations));
 		Make("Score0", null, typeof(Text));
 		Make("Barre-de-sante", null, typeof(Scrollbar));
 		for (int e = 1; e <= 4; e++) Make("Barre-de-sante-" + e, null, typeof(Scrollbar));
@@ -56,14 +56,14 @@ public class ExplorationTests : GameTest
 		UnityHost.Prefab("retour", go => go.AddComponent<BoutonRetour>());
 	}
 
-	private static void Explore (System.Action setUp)
+	private static void Explore (System.Action setUp, LoadingManager.Level level = LoadingManager.Level.ARBRE)
 	{
 		Load(0, Managers);
 		UnityHost.Frames(1);
 		foreach (CharactersItem wild in CharactersManager.curCharactersItems.Where(c => c.category == "tetrok_sauvage")) wild.CurrentPosition = "forest";
 		setUp();
 		CharactersManager.SaveCharacters();
-		LoadLevel(LoadingManager.Level.ARBRE, Tree);
+		LoadLevel(level, () => Place(level.ToString().ToLower()));
 	}
 
 	private static string Message ()
@@ -128,16 +128,17 @@ public class ExplorationTests : GameTest
 		Assert.Equal(TextesManager.LoadTexte("exploration001"), Message());
 	}
 
-	private static combat Fight (string player, string enemy, float enemyHealth = 1f, float playerHealth = 1f)
+	/// <summary>A fight picked from the buttons that the scene lists after Affronter.</summary>
+	private static combat Fight (string player, string enemy, float enemyHealth = 1f, float playerHealth = 1f, LoadingManager.Level level = LoadingManager.Level.ARBRE)
 	{
 		Explore(() =>
 		{
-			CharactersManager.RecupCharacter(enemy).CurrentPosition = "arbre";
+			CharactersManager.RecupCharacter(enemy).CurrentPosition = level.ToString().ToLower();
 			CharactersManager.EvolCharacter(player);
-		});
-		var fighter = Make("Choix", GameObject.Find("TextMessage(Clone)"), typeof(CharactersAsButton)).GetComponent<CharactersAsButton>();
-		fighter.combat = true;
-		fighter.Click(player);
+		}, level);
+		GameObject.Find("ButtonCombat(Clone)").GetComponent<BoutonFenetre>().Affronter();
+		UnityHost.Run(1.5f);
+		GameObject.Find(player + "1(Clone)").GetComponent<CharactersAsButton>().Click(player);
 		UnityHost.Frames(2);
 		GameObject.Find("Barre-de-sante").GetComponent<Scrollbar>().size = enemyHealth;
 		GameObject.Find("Barre-de-sante-1").GetComponent<Scrollbar>().size = playerHealth;
@@ -219,6 +220,39 @@ public class ExplorationTests : GameTest
 		Assert.Equal(0, InventoryManager.Instance.GetItemQuantity(29));
 		Assert.Equal(8, SceneManager.GetActiveScene().buildIndex);
 		Assert.Single(CharactersManager.OwnSavages());
+	}
+
+	[Fact]
+	public void TheCaptureCountsAndSpendsTheFoodsByTheIdsItAsksFor ()
+	{
+		Load(0, Managers);
+		foreach (long[] twins in new[] { new long[] { 208, 2 }, new long[] { 809, 8 }, new long[] { 1105, 11 }, new long[] { 1604, 16 }, new long[] { 2104, 21 }, new long[] { 7700, 77 } })
+		{
+			InventoryManager.Instance.AddToInventory(twins[0], 1);
+			InventoryManager.Instance.RemoveFromInventory(twins[0], 1);
+			InventoryManager.Instance.AddToInventory(twins[1], 2);
+		}
+		foreach (long id in new[] { 29L, 700L }) InventoryManager.Instance.AddToInventory(id, 1);
+		combat button = Fight("narborok", "aquapass", 0.05f);
+		Strike(button, 10);
+		var capture = GameObject.Find("Objects(Clone)").GetComponentInChildren<boutonCapture>();
+		Assert.True(capture.capture);
+		UnityHost.scenes[8] = () => { };
+		capture.Capturer();
+		UnityHost.Run(2f);
+		Assert.True(CharactersManager.RecupCharacter("aquapass").isCapture);
+		foreach (long id in new long[] { 2, 8, 11, 16, 21, 77 })
+		{
+			Assert.Equal(2 - new[] { capture.Objetc1, capture.Objetc2 }.Count(o => o == id), InventoryManager.Instance.GetItemQuantity(id));
+		}
+	}
+
+	[Fact]
+	public void AFightButtonStartsTheFightInTheGrotteToo ()
+	{
+		combat button = Fight("narborok", "poussifere", level: LoadingManager.Level.GROTTE);
+		Assert.Equal("poussifere", button.enemy.id);
+		Assert.NotNull(GameObject.Find("narborok-combat-level-1(Clone)"));
 	}
 
 	[Fact]

@@ -20,7 +20,8 @@ public class CharactersAsButton : MonoBehaviour
 
         SelectetdCharacter = CharactersManager.RecupCharacter(nom);
 
-        if (currentLevel == LoadingManager.Level.GROTTE)
+        // A fight button starts its fight in GROTTE too.
+        if (currentLevel == LoadingManager.Level.GROTTE && !combat)
         {
             GameObject.Find("menu").GetComponent<SceneMenu>().OpenIDMenu(nom);
              

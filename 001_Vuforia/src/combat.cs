@@ -350,9 +350,9 @@ public class combat : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                     Objetc2 = InventoryManager.Instance.GetItem(numeroObject2) ?? new InventoryItem(numeroObject2, 0);
                     Objetc3 = InventoryManager.Instance.GetItem(numeroObject3) ?? new InventoryItem(numeroObject3, 0);
 
-                    Objetc1.quantity = InventoryManager.Instance.GetItemQuantity(Objetc1.itemName);
-                    Objetc2.quantity = InventoryManager.Instance.GetItemQuantity(Objetc2.itemName);
-                    Objetc3.quantity = InventoryManager.Instance.GetItemQuantity(Objetc3.itemName);
+                    Objetc1.quantity = InventoryManager.Instance.GetItemQuantity(numeroObject1);
+                    Objetc2.quantity = InventoryManager.Instance.GetItemQuantity(numeroObject2);
+                    Objetc3.quantity = InventoryManager.Instance.GetItemQuantity(numeroObject3);
 
                     GameObject popUpObjet = GameObject.Find("Objects(Clone)");
 
