@@ -46,9 +46,7 @@ public class OutdoorTests : GameTest
 		if (setUp != null) setUp();
 		CharactersManager.SaveCharacters();
 		InventoryManager.Instance.PersistInventory();
-		LoadingManager.Instance.currentLevel = (LoadingManager.Level)level;
-		Load(level, scene);
-		UnityHost.Frames(1);
+		LoadLevel((LoadingManager.Level)level, scene);
 	}
 
 	private static string[] Messages ()
@@ -67,9 +65,6 @@ public class OutdoorTests : GameTest
 		GameObject seed = GameObject.Find("ScrollRectGraine/Liste").transform.GetChild(0).GetChild(1).gameObject;
 		Vector2 target = Camera.main.WorldToScreenPoint(GameObject.Find(hole).transform.position);
 		EventSystem.Drag(seed, seed.transform.position, target + new Vector2(10f, -10f), null);
-		// Without a tetrok in the garden, the end of the drag reaches a missing animator, which
-		// the event system logs as the game does.
-		Assert.Equal(1, UnityHost.log.RemoveAll(line => line.StartsWith("Exception") && line.Contains("InventoryDragDrop.OnEndDrag")));
 	}
 
 	[Fact]
@@ -153,6 +148,7 @@ public class OutdoorTests : GameTest
 		Assert.NotNull(GameObject.Find("epouvante(Clone)"));
 		Assert.Null(GameObject.Find("Barre-de-sante"));
 		Assert.Equal(new[] { TextesManager.LoadTexte("jardin006") }, Messages());
+		Assert.StartsWith("Epouvante garde ton jardin", Messages()[0]);
 		UnityHost.Frames(1);
 
 		UnityHost.Click(GameObject.Find("plantes4"));
@@ -189,7 +185,7 @@ public class OutdoorTests : GameTest
 	}
 
 	[Fact]
-	public void WellShowsItsIntrosOnceAndTheCanDrawsWaterFourTimesAnHour ()
+	public void WellShowsItsIntrosOnceAndTheCanDrawsWaterThreeTimesAnHour ()
 	{
 		Enter(7, Well);
 		Assert.Equal(new[] { TextesManager.LoadTexte("puits000") }, Messages());
@@ -198,8 +194,8 @@ public class OutdoorTests : GameTest
 		Assert.Equal(new[] { TextesManager.LoadTexte("puits001") }, Messages());
 		CloseMessages();
 
-		Assert.Equal(new[] { true, true, true, true, false }, Enumerable.Range(0, 5).Select(i => Water()).ToArray());
-		Assert.Equal(4, InventoryManager.Instance.GetItemQuantity(7700));
+		Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(i => Water()).ToArray());
+		Assert.Equal(3, InventoryManager.Instance.GetItemQuantity(7700));
 		Assert.Contains("Tu as puisé 1 eau !", Messages());
 		Assert.Contains(Messages(), m => m.StartsWith("Revient dans 59min"));
 
@@ -216,8 +212,8 @@ public class OutdoorTests : GameTest
 		CloseMessages();
 		UnityHost.Frames(1);
 		CloseMessages();
-		// The first draws of these seeds are 0, 1, 5 and 6: both ends of each share.
-		foreach (int seed in new[] { 14, 18, 13, 17 })
+		// The first draws of these seeds are 5 and 6, on each side of the share, then 0: the hour's three draws.
+		foreach (int seed in new[] { 13, 17, 14 })
 		{
 			UnityEngine.Random.InitState(seed);
 			int before = InventoryManager.Instance.GetItemQuantity(7700);

@@ -266,10 +266,12 @@ if(lacherPossible){
       iTween.MoveTo (gameObject, iTween.Hash("position", mStartPosition,"speed",1200f, "easetype", iTween.EaseType.linear, "oncomplete","SetAsInventoryChild", "oncompletetarget", gameObject));}
       transform.localScale=new Vector3(1f,1f,0f);
       
+      if (player){
       if(anim.GetInteger("mange")==1){anim.SetInteger("mange",0);}
       // mange 6 is left alone so an animation already playing is not interrupted. Every other
       // value goes back to 0.
       if(anim.GetInteger("mange")!=6){anim.SetInteger("mange",0);}// pour ne pas interrompre si l'action est deja en cours
+      }
      }
 
 // Letting go of the radio stops the dance and swaps its sound back to the cyclopass music.

@@ -14,6 +14,7 @@ public class arrosoir : MonoBehaviour {
 	void Start ()
 	{
 		finAnim = false;
+        level = GameObject.Find("_LoadingManager").GetComponent<LoadingManager>().currentLevel.ToString();
 
         if (PlayerPrefs.HasKey(level + "Heure"))
         {
