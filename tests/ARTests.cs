@@ -180,6 +180,51 @@ public class ARTests : GameTest
 	}
 
 	[Fact]
+	public void WhileTheBookIsLostNothingOfItCanBeTapped ()
+	{
+		Open();
+		Track(TrackableBehaviour.Status.TRACKED);
+		Track(TrackableBehaviour.Status.NOT_FOUND);
+		Press(ScreenOf("Livre/Banane"));
+		Assert.Equal(TargetManager.State.NONE, TargetManager.Instance.GetState());
+		Release(ScreenOf("Livre/Banane"));
+		Press(ScreenOf("Livre/Coffre livre"));
+		Release(ScreenOf("Livre/Coffre livre"));
+		UnityHost.Run(1f);
+		Assert.False(GameObject.Find("PanneauCoffre").GetComponent<UIChestMessagePanel>().isShown);
+
+		Track(TrackableBehaviour.Status.TRACKED);
+		Press(ScreenOf("Livre/Banane"));
+		Assert.Equal(TargetManager.State.DRAG, TargetManager.Instance.GetState());
+	}
+
+	[Fact]
+	public void AnItemDroppedOnTheChestCantBePickedAgain ()
+	{
+		Open();
+		Track(TrackableBehaviour.Status.TRACKED);
+		Press(ScreenOf("Livre/Banane"));
+		Release(new Vector3(1100f, 100f, 0f));
+		Press(ScreenOf("Livre/Banane"));
+		Assert.Equal(TargetManager.State.NONE, TargetManager.Instance.GetState());
+		Release(new Vector3(1100f, 100f, 0f));
+		Assert.Equal(1, InventoryManager.Instance.GetItemQuantity(104));
+	}
+
+	[Fact]
+	public void AnOwnedTetrokDroppedAgainIsNotEvolvedAgain ()
+	{
+		for (int visit = 1; visit <= 2; visit++)
+		{
+			Open();
+			Track(TrackableBehaviour.Status.TRACKED);
+			Press(ScreenOf("Livre/Cyclopass"));
+			Release(new Vector3(1100f, 100f, 0f));
+			Assert.Equal(1, CharactersManager.RecupCharacter("cyclopass").evolution);
+		}
+	}
+
+	[Fact]
 	public void ChestAsksForAKeyOffersToOpenOrSaysItIsOwned ()
 	{
 		Open();
@@ -283,7 +328,10 @@ public class ARTests : GameTest
 		GameObject popup = Make("OBB", null, typeof(Animator), typeof(UIOBBDownloader));
 		Set(popup.GetComponent<UIOBBDownloader>(), "yesButton", Make("Oui", popup, typeof(Button)).GetComponent<Button>());
 		var books = Make("Livres", null, typeof(ARBookSelectionEnabler)).GetComponent<ARBookSelectionEnabler>();
-		Set(books, "buttons", new[] { Make("Cyclopass", null, typeof(Button)).GetComponent<Button>(), Make("Narborok", null, typeof(Button)).GetComponent<Button>() });
+		// The scene holds the book buttons off.
+		Button[] buttons = { Make("Cyclopass", null, typeof(Button)).GetComponent<Button>(), Make("Narborok", null, typeof(Button)).GetComponent<Button>() };
+		foreach (Button button in buttons) button.interactable = false;
+		Set(books, "buttons", buttons);
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using Vuforia;
 
 /// <summary>
 /// On a book's trackable: shows the book's PickableObjects while the book is seen, hides them
-/// when it is lost, and raises onTrackingChanged each time.
+/// when it is lost (nothing of the book can then be tapped), and raises onTrackingChanged each time.
 /// </summary>
 public class BookTrackableEventHandler : MonoBehaviour, ITrackableEventHandler {
 
@@ -38,6 +38,9 @@ public class BookTrackableEventHandler : MonoBehaviour, ITrackableEventHandler {
 	}
 
 	private void SetObjectsShown (bool shown) {
+		foreach (Collider collider in GetComponentsInChildren<Collider> (true)) {
+			collider.enabled = shown;
+		}
 		foreach (PickableObject pickable in GetComponentsInChildren<PickableObject> (true)) {
 			if (shown) {
 				pickable.ShowFade ();

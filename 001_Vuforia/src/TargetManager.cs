@@ -90,11 +90,18 @@ public class TargetManager : MonoBehaviour {
 		if (onChest) {
 			CollectibleItem.Params collectibleParams = mPickedObject.GetCollectibleParams ();
 			if (!string.IsNullOrEmpty (collectibleParams.stringId)) {
-				CharactersManager.EvolCharacter (collectibleParams.stringId);
-				CharactersManager.SaveCharacters ();
+				// Only a tetrok not found yet is evolved, as the welcome panel's unlock does.
+				if (CharactersManager.RecupCharacter (collectibleParams.stringId).evolution == 0) {
+					CharactersManager.EvolCharacter (collectibleParams.stringId);
+					CharactersManager.SaveCharacters ();
+				}
 			} else {
 				InventoryManager.Instance.AddToInventory (collectibleParams.itemId, collectibleParams.quantity);
 				InventoryManager.Instance.PersistInventory ();
+			}
+			// A dropped item can't be picked again while its sound fades out.
+			foreach (Collider collider in mPickedObject.GetComponentsInChildren<Collider> ()) {
+				collider.enabled = false;
 			}
 			mPickedObject.DisableObject (true);
 		} else {
