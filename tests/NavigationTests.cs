@@ -323,8 +323,7 @@ public class MainMenuTests : GameTest
 	{
 		Load(0, IdCard);
 		OwnNarborokWithTwoTrophiesAndAPet();
-		Load(2, () => { IdCard(); GameObject.Find("SceneMenu").name = "menu"; Make("Bouton", null, typeof(CharactersAsButton)); });
-		LoadingManager.Instance.currentLevel = LoadingManager.Level.GROTTE;
+		LoadLevel(LoadingManager.Level.GROTTE, () => { IdCard(); GameObject.Find("SceneMenu").name = "menu"; Make("Bouton", null, typeof(CharactersAsButton)); });
 		GameObject.Find("Bouton").GetComponent<CharactersAsButton>().Click("narborok");
 		Assert.Equal("Narborok", GameObject.Find("nomId").GetComponent<Text>().text);
 	}
