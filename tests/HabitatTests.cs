@@ -62,8 +62,8 @@ public class HabitatTests : GameTest
 		UnityHost.Prefab(id + "-level-0", go => go.AddComponent<SpriteRenderer>());
 	}
 
-	/// <summary>The tetrok as the save holds it, then its habitat loaded.</summary>
-	private static CharactersItem Enter (string id, int evolution, Action<CharactersItem> setUp = null)
+	/// <summary>The tetrok as the save holds it, then its habitat (or the given variant) loaded.</summary>
+	private static CharactersItem Enter (string id, int evolution, Action<CharactersItem> setUp = null, Action build = null)
 	{
 		Load(0, Managers);
 		UnityHost.Frames(1);
@@ -72,7 +72,7 @@ public class HabitatTests : GameTest
 		character.lastHeatTime = DateTime.Now;
 		if (setUp != null) setUp(character);
 		CharactersManager.SaveCharacters();
-		LoadLevel((LoadingManager.Level)Index(id, evolution), () => Habitat(id, evolution));
+		LoadLevel((LoadingManager.Level)Index(id, evolution), build ?? (() => Habitat(id, evolution)));
 		return scene.CurrentCharacter;
 	}
 
@@ -389,28 +389,15 @@ public class HabitatTests : GameTest
 		Make("Chambre", null, typeof(SceneBedroom));
 	}
 
-	/// <summary>Cyclopass as the save holds it, then the bedroom variant loaded at its evolution.</summary>
-	private static CharactersItem EnterBedroom (int evolution, Action<CharactersItem> setUp)
-	{
-		Load(0, Managers);
-		UnityHost.Frames(1);
-		CharactersItem cyclopass = CharactersManager.RecupCharacter("cyclopass");
-		cyclopass.evolution = evolution;
-		setUp(cyclopass);
-		CharactersManager.SaveCharacters();
-		LoadLevel((LoadingManager.Level)Index("cyclopass", evolution), Bedroom);
-		return SceneBedroom.CurrentCharacter;
-	}
-
 	[Fact]
 	public void BedroomVariantShowsTheEmptyRoomBeforeHatchingThenTheTetrokWithItsBars ()
 	{
-		EnterBedroom(0, c => { });
+		Enter("cyclopass", 0, build: Bedroom);
 		Assert.Null(GameObject.Find("bedroom"));
 		Assert.NotNull(GameObject.Find("cyclopass-level-0(Clone)"));
 		Assert.Null(GameObject.Find("Actions"));
 
-		EnterBedroom(2, c => { c.level = 325f; c.hunger = 0.8f; c.lastHeatTime = DateTime.Now.AddHours(-3).AddMinutes(-1); c.lastWashing = DateTime.Now.AddDays(-2); });
+		Enter("cyclopass", 2, c => { c.level = 325f; c.hunger = 0.8f; c.lastHeatTime = DateTime.Now.AddHours(-3).AddMinutes(-1); c.lastWashing = DateTime.Now.AddDays(-2); }, Bedroom);
 		UnityHost.Frames(1);
 		Assert.NotNull(GameObject.Find("cyclopass-level-2(Clone)"));
 		Assert.Null(GameObject.Find("bedroom_vide"));
@@ -430,14 +417,14 @@ public class HabitatTests : GameTest
 		Assert.Equal(TextesManager.LoadTexte("bedroom009"), GameObject.Find("TextMessage(Clone)").GetComponentInChildren<Text>().text);
 
 		InventoryManager.Instance.AddToInventory(2700, 1);
-		EnterBedroom(3, c => { });
+		Enter("cyclopass", 3, build: Bedroom);
 		Assert.NotNull(GameObject.Find("Radio Slot"));
 	}
 
 	[Fact]
 	public void RappelerBringsCyclopassBackInTheBedroomVariant ()
 	{
-		CharactersItem cyclopass = EnterBedroom(1, c => { c.isExcurtion = true; c.lastExcurtion = DateTime.Now.AddHours(-1); c.CurrentPosition = "ILE_LEVEL"; });
+		CharactersItem cyclopass = Enter("cyclopass", 1, c => { c.isExcurtion = true; c.lastExcurtion = DateTime.Now.AddHours(-1); c.CurrentPosition = "ILE_LEVEL"; }, Bedroom);
 		Assert.Null(GameObject.Find("cyclopass-level-1(Clone)"));
 		UnityHost.Frames(1);
 		GameObject.Find("Rappeler(Clone)").GetComponent<BoutonFenetre>().RappelerTetrok();
@@ -452,7 +439,7 @@ public class HabitatTests : GameTest
 	public void TheBagInTheBedroomVariantHoldsCyclopasssRewards ()
 	{
 		Enter("narborok", 1);
-		EnterBedroom(1, c => { c.isExcurtion = true; c.lastExcurtion = DateTime.Now.AddHours(-13); });
+		Enter("cyclopass", 1, c => { c.isExcurtion = true; c.lastExcurtion = DateTime.Now.AddHours(-13); }, Bedroom);
 		GameObject bag = GameObject.Find("sac(Clone)");
 		UnityHost.Click(bag);
 		var gained = InventoryManager.Instance.GetItems().Values.Where(i => i.quantity > 0).ToList();
