@@ -181,6 +181,7 @@ public class NavigationTests : GameTest
 			ui.optionsMenu = options.gameObject;
 		});
 		PlayerPrefs.SetFloat("musicVol", 0.25f);
+		InventoryManager.Instance.AddToInventory(33, 1);
 		InventoryManager.Instance.PersistInventory();
 		UnityHost.Frames(1);
 
@@ -194,6 +195,12 @@ public class NavigationTests : GameTest
 
 		GameObject.Find("Effacer").GetComponent<Button>().Press();
 		Assert.False(File.Exists(Path.Combine(saveFolder, "inventoryInfo.dat")));
+
+		// The deleted save stays deleted at the next start.
+		UnityHost.Quit();
+		StartPlayer();
+		Load(0, Scenes.Managers);
+		Assert.Equal(0, InventoryManager.Instance.GetItemQuantity(33));
 	}
 
 	[Fact]

@@ -174,6 +174,7 @@ public class InventoryManager : MonoBehaviour
 		} else {
 			LogUtils.LogError (this.GetType().ToString(), "File does not exists");
 		}
+		LoadInventoryData ();
 	}
 	#endregion
 
