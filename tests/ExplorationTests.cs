@@ -90,6 +90,7 @@ public class ExplorationTests : GameTest
 		UnityHost.Run(1f);
 		var fighter = GameObject.Find("narborok1(Clone)").GetComponent<CharactersAsButton>();
 		Assert.True(fighter.combat);
+		Assert.Equal("aquapass", fighter.enemy.id);
 		Assert.Equal(GameObject.Find("TextMessage(Clone)").transform, fighter.transform.parent);
 	}
 
@@ -272,8 +273,6 @@ public class ExplorationTests : GameTest
 		combat button = Fight("cyclopass", "epouvante", 1f, 0.01f);
 		Strike(button, 2);
 		UnityHost.Run(3.5f);
-		Strike(button, 2);
-		UnityHost.Frames(1);
 		CharactersItem cyclopass = CharactersManager.RecupCharacter("cyclopass");
 		Assert.Equal(0f, cyclopass.hunger);
 		Assert.Equal(0f, cyclopass.health);

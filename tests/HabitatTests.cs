@@ -98,7 +98,7 @@ public class HabitatTests : GameTest
 	[Fact]
 	public void DecayStopsAtTheFloorAndASickTetrokShowsSick ()
 	{
-		CharactersItem cyclopass = Enter("cyclopass", 1, c => { c.hunger = 0.2f; c.mood = 0.1f; c.sick = true; c.lastHeatTime = DateTime.Now.AddHours(-20); });
+		CharactersItem cyclopass = Enter("cyclopass", 1, c => { c.hunger = 0.2f; c.mood = 0.1f; c.sick = true; c.lastHeatTime = DateTime.Now.AddDays(-1).AddHours(-1); });
 		InventoryManager.Instance.AddToInventory(2700, 1);
 		Assert.Equal(0.01f, cyclopass.hunger, 4);
 		Assert.Equal(0.01f, cyclopass.mood, 4);
@@ -172,6 +172,11 @@ public class HabitatTests : GameTest
 		Assert.Contains("Kryzelyf se repose dans son cocon", GameObject.Find("Panel_Message").GetComponentInChildren<Text>().text);
 		Assert.Equal(0f, GameObject.Find("Level-3").GetComponent<CanvasGroup>().alpha);
 		Assert.True(PlayerPrefs.HasKey("KryzelyfCocon"));
+
+		// Minutes later, the cocoon scene still shows the cocoon.
+		PlayerPrefs.SetString("KryzelyfCocon", DateTime.Now.AddMinutes(-5).ToString());
+		LoadLevel(LoadingManager.Level.CHAMPCOCON, () => Habitat("kryzelyf", 3));
+		Assert.Equal(0f, GameObject.Find("Level-3").GetComponent<CanvasGroup>().alpha);
 	}
 
 	private static GameObject FeedSlot ()
@@ -294,7 +299,12 @@ public class HabitatTests : GameTest
 		UnityHost.Click(GameObject.Find("Savon"));
 		Assert.True(GameObject.Find("narborok-level-1").GetComponent<Animator>().GetBool("lave"));
 		Assert.Equal(DateTime.Today, CharactersManager.RecupCharacter("narborok").lastWashing.Date);
-		UnityHost.Run(5.5f);
+		// Soap again during the wash: the wash starts over and its reward comes once.
+		UnityHost.Run(3f);
+		UnityHost.Click(GameObject.Find("Savon"));
+		UnityHost.Run(3f);
+		Assert.True(GameObject.Find("narborok-level-1").GetComponent<Animator>().GetBool("lave"));
+		UnityHost.Run(2.5f);
 		Assert.False(GameObject.Find("narborok-level-1").GetComponent<Animator>().GetBool("lave"));
 		Assert.Null(GameObject.Find("Mouches"));
 		Assert.Equal(0.5f + 10f / 100 / 2, narborok.mood, 3);
@@ -401,8 +411,8 @@ public class HabitatTests : GameTest
 		UnityHost.Frames(1);
 		Assert.NotNull(GameObject.Find("cyclopass-level-2(Clone)"));
 		Assert.Null(GameObject.Find("bedroom_vide"));
-		// Three hours away take 0.3 on entry, then the hourly tick of the first frame takes 0.1.
-		Assert.Equal(0.4f, Bar("Barre-de-faim-2"), 3);
+		// Three hours away take 0.3 on entry, once: the hourly tick goes on from the hours counted.
+		Assert.Equal(0.5f, Bar("Barre-de-faim-2"), 3);
 		Assert.Equal(0.5f, Bar("Barre-d-evolution-2"), 3);
 		Assert.Equal(1f, GameObject.Find("Level-2").GetComponent<CanvasGroup>().alpha);
 		Assert.True(GameObject.Find("Mouches").GetComponent<SpriteRenderer>().enabled);
@@ -415,10 +425,28 @@ public class HabitatTests : GameTest
 		Assert.NotNull(GameObject.Find("cyclopass-level-3(Clone)"));
 		Assert.Null(GameObject.Find("cyclopass-level-2(Clone)"));
 		Assert.Equal(TextesManager.LoadTexte("bedroom009"), GameObject.Find("TextMessage(Clone)").GetComponentInChildren<Text>().text);
+		// A second evolution in the same visit, the flies already off.
+		SceneBedroom.CurrentCharacter.level = 760f;
+		UnityHost.Frames(2);
+		Assert.NotNull(GameObject.Find("cyclopass-level-4(Clone)"));
 
+		// A day away counts its 24 hours.
 		InventoryManager.Instance.AddToInventory(2700, 1);
-		Enter("cyclopass", 3, build: Bedroom);
+		Enter("cyclopass", 3, c => { c.hunger = 0.8f; c.lastHeatTime = DateTime.Now.AddDays(-1); }, Bedroom);
 		Assert.NotNull(GameObject.Find("Radio Slot"));
+		Assert.Equal(0.01f, Bar("Barre-de-faim-3"), 3);
+	}
+
+	[Fact]
+	public void TheBedroomVariantShowsTheEndingOnce ()
+	{
+		Load(0, Managers);
+		InventoryManager.Instance.AddToInventory(5100, 1);
+		UnityHost.Prefab("cyclopassFinit", go => go.AddComponent<SpriteRenderer>());
+		Enter("cyclopass", 4, build: Bedroom);
+		UnityHost.Frames(2);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<SpriteRenderer>(), r => r.name == "cyclopassFinit(Clone)");
+		Assert.Null(GameObject.Find("Actions"));
 	}
 
 	[Fact]

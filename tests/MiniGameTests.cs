@@ -178,6 +178,10 @@ public class MiniGameTests : GameTest
 			var scrolling = Make("Parcours", null, typeof(ScrollingScriptJump)).GetComponent<ScrollingScriptJump>();
 			scrolling.isLooping = true;
 			for (int i = 0; i < 3; i++) Make("Fruit", scrolling.gameObject, typeof(SpriteRenderer), typeof(BoxCollider)).transform.position = new Vector3(0f, 4f * i, 0f);
+			var background = Make("Fond", null, typeof(ScrollingScriptJump)).GetComponent<ScrollingScriptJump>();
+			background.isLooping = true;
+			for (int i = 0; i < 3; i++) Make("Image", Make("motif", background.gameObject), typeof(SpriteRenderer)).transform.position = new Vector3(0f, 4f * i, 0f);
+			Make("Nuages", null, typeof(ScrollingScriptJump));
 		});
 		Transform parts = GameObject.Find("Parcours").transform;
 		UnityHost.Frames(2);
@@ -190,5 +194,12 @@ public class MiniGameTests : GameTest
 		Assert.StartsWith("jump", lowest.tag);
 		Assert.StartsWith("Collectibles/", lowest.GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(lowest.GetComponent<BoxCollider>().enabled);
+		// A part whose image is its child goes to the top too.
+		Transform motifs = GameObject.Find("Fond").transform;
+		Assert.True(motifs.GetChild(0).position.y > motifs.GetChild(2).position.y);
+		// Without looping, a part moves by the camera's moves only.
+		float y = GameObject.Find("Nuages").transform.position.y;
+		UnityHost.Frames(2);
+		Assert.Equal(y, GameObject.Find("Nuages").transform.position.y, 4);
 	}
 }

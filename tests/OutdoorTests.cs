@@ -187,12 +187,17 @@ public class OutdoorTests : GameTest
 	[Fact]
 	public void WellShowsItsIntrosOnceAndTheCanDrawsWaterThreeTimesAnHour ()
 	{
-		Enter(7, Well);
+		Enter(7, Well, () => InventoryManager.Instance.AddToInventory(8100, 1));
 		Assert.Equal(new[] { TextesManager.LoadTexte("puits000") }, Messages());
 		CloseMessages();
 		UnityHost.Frames(1);
 		Assert.Equal(new[] { TextesManager.LoadTexte("puits001") }, Messages());
 		CloseMessages();
+		// A seed dragged here, with no garden holes, goes back to its slot.
+		GameObject seed = GameObject.Find("ScrollRectGraine/Liste").transform.GetChild(0).GetChild(1).gameObject;
+		EventSystem.Drag(seed, seed.transform.position, new Vector2(300f, 200f), null);
+		UnityHost.Run(1f);
+		Assert.Equal(1, InventoryManager.Instance.GetItemQuantity(8100));
 
 		Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(i => Water()).ToArray());
 		Assert.Equal(3, InventoryManager.Instance.GetItemQuantity(7700));
@@ -260,6 +265,19 @@ public class OutdoorTests : GameTest
 		Assert.All(InventoryManager.Instance.GetItems().Values, i => Assert.Contains(i.id, new long[] { 405, 1301, 1802, 3707, 3404 }));
 		Assert.False(bobber.pretb);
 		Assert.False(rod.GetComponent<Animator>().GetBool("pret"));
+	}
+
+	[Fact]
+	public void TappingTheBobberDuringItsCountdownStartsItOver ()
+	{
+		Enter(8, Lake);
+		var bobber = GameObject.Find("Bouchon").GetComponent<Bouchon>();
+		bobber.decompter = true;
+		UnityHost.Run(30f);
+		UnityHost.Click(bobber.gameObject);
+		UnityHost.Run(40f);
+		Assert.False(bobber.pretb);
+		Assert.StartsWith("Un peu de\r\npatience\r\n2", GameObject.Find("TexteDec").GetComponent<TextMesh>().text);
 	}
 
 	[Fact]

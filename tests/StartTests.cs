@@ -31,6 +31,9 @@ public class StartTests : GameTest
 		CharactersItem narborok = CharactersManager.RecupCharacter("narborok");
 		narborok.hunger = 0.9f;
 		narborok.lastHeatTime = System.DateTime.Now.AddHours(-3).AddMinutes(-1);
+		CharactersItem kryzelyf = CharactersManager.RecupCharacter("kryzelyf");
+		kryzelyf.hunger = 0.9f;
+		kryzelyf.lastHeatTime = System.DateTime.Now.AddDays(-1);
 		CharactersManager.SaveCharacters();
 
 		for (int start = 0; start < 2; start++)
@@ -39,6 +42,7 @@ public class StartTests : GameTest
 			Load(0, Scenes.Menu);
 			UnityHost.Frames(1);
 			Assert.Equal(0.6f, CharactersManager.RecupCharacter("narborok").hunger, 3);
+			Assert.Equal(0.01f, CharactersManager.RecupCharacter("kryzelyf").hunger, 3);
 		}
 	}
 

@@ -252,8 +252,10 @@ public class ARUIManager : MonoBehaviour {
 			
 			// Resources.Load takes paths without extension, e.g. "items/key.png" becomes
 			// "items/key"; Replace removes every occurrence of the extension text, not only the
-			// last.
-			itemTexture = itemTexture.Replace (ext, string.Empty);
+			// last. A path without extension is kept as it is.
+			if (ext != string.Empty) {
+				itemTexture = itemTexture.Replace (ext, string.Empty);
+			}
 
 			itemSprite = Resources.Load <Sprite>(itemTexture);
 		}

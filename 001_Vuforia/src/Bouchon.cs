@@ -68,6 +68,8 @@ public class Bouchon : MonoBehaviour {
 	void OnMouseDown(){
 		bool degustateur = false;
 		GameObject poissonsGraph = GameObject.Find("poissons");
+		// A countdown still running stops, so the next one runs alone
+		StopAllCoroutines ();
 		isDecompting = false;
 		pretb = false;
 		CharactersItem characItem = CharactersManager.RecupCharacter ("aquapass");

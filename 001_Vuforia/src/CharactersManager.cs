@@ -143,7 +143,7 @@ public class CharactersManager : MonoBehaviour
             if (returnTime == DateTime.MinValue)
                 continue;
             TimeSpan timeSpan = CurTime - returnTime;
-            int hoursDif = timeSpan.Hours;
+            int hoursDif = (int)timeSpan.TotalHours;
             
             float newHungerValue = c.hunger - hoursDif * 0.1f;
             float newMoodValue = c.mood - hoursDif * 0.05f;
@@ -222,8 +222,14 @@ public class CharactersManager : MonoBehaviour
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream fileStream = File.Open(filepath, FileMode.Open);
 
-			CharactersManager.curCharactersItems = bf.Deserialize(fileStream) as List<CharactersItem>;
-			fileStream.Close();
+			try
+			{
+				CharactersManager.curCharactersItems = bf.Deserialize(fileStream) as List<CharactersItem>;
+			}
+			finally
+			{
+				fileStream.Close();
+			}
 
 			if (CharactersManager.curCharactersItems.Count == 0)
 			{

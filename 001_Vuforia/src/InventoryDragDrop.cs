@@ -121,7 +121,7 @@ if(playerid == "narborok"){Objet = 999;}
 // and the 60 px snap both fire. Between 50 and 60 px the scale stays at 0.6 while snapping.
 float a = transform.position.x - taille.x;
   float b = transform.position.y - taille.y;
-if(Mathf.Abs(a)>250 && Mathf.Abs(b)>250)
+if(Mathf.Abs(a)>250 || Mathf.Abs(b)>250)
 {transform.localScale=new Vector3(1.5f,1.5f,0f);}
 if(Mathf.Abs(a)<250 && Mathf.Abs(b)<250)
 {transform.localScale=new Vector3(0.9f,0.9f,0f);}
@@ -140,7 +140,7 @@ iTween.MoveTo (gameObject, iTween.Hash("position", taille,"speed",120f,"easetype
 if(anim.GetBool("sick") && playerid == "kryzelyf" && ItemEffect==998){ // medicament amena
 float a = transform.position.x - taille.x;
   float b = transform.position.y - taille.y;
-if(Mathf.Abs(a)>150 && Mathf.Abs(b)>150)
+if(Mathf.Abs(a)>150 || Mathf.Abs(b)>150)
 {transform.localScale=new Vector3(1.5f,1.5f,0f);}
 if(Mathf.Abs(a)<=150 && Mathf.Abs(b)<=150)
 {transform.localScale=new Vector3(0.9f,0.9f,0f);}
@@ -159,7 +159,7 @@ iTween.MoveTo (gameObject, iTween.Hash("position", taille,"speed",120f,"easetype
 if(anim.GetBool("sick") && playerid == "narborok" && ItemEffect==999){ // medicament amena
 float a = transform.position.x - taille.x;
   float b = transform.position.y - taille.y;
-if(Mathf.Abs(a)>150 && Mathf.Abs(b)>150)
+if(Mathf.Abs(a)>150 || Mathf.Abs(b)>150)
 {transform.localScale=new Vector3(1.5f,1.5f,0f);}
 if(Mathf.Abs(a)<=150 && Mathf.Abs(b)<=150)
 {transform.localScale=new Vector3(0.9f,0.9f,0f);}
@@ -182,7 +182,7 @@ if(anim.GetInteger("mange")==1 || anim.GetInteger("mange")==6 && ItemEffect==Obj
 float a = transform.position.x - taille.x;
   float b = transform.position.y - taille.y;
   if(ItemEffect<997){
-if(Mathf.Abs(a)>150 && Mathf.Abs(b)>150)
+if(Mathf.Abs(a)>150 || Mathf.Abs(b)>150)
 {transform.localScale=new Vector3(1.5f,1.5f,0f);}
 if(Mathf.Abs(a)<=150 && Mathf.Abs(b)<=150)
 {transform.localScale=new Vector3(0.9f,0.9f,0f);}
@@ -201,7 +201,8 @@ iTween.MoveTo (gameObject, iTween.Hash("position", taille,"speed",120f,"easetype
 }
 }
 
-if(objet.category== "Graine"){
+// The holes are only found in the garden.
+if(objet.category== "Graine" && hole1){
 
 // Hole positions are projected to screen space every frame, so they follow camera movement.
 Vector3 taille = mCamera.WorldToScreenPoint(hole1.transform.position);

@@ -134,8 +134,12 @@ public class InventoryManager : MonoBehaviour
 			// mInventoryPresetsMap has to be initialized
 			BinaryFormatter bf = new BinaryFormatter ();
 			FileStream file = File.Open (INVENTORY_DATA_FILE, FileMode.Open);
-			InventorySaveData data = bf.Deserialize (file) as InventorySaveData; //Read from inventory save file
-			file.Close ();
+			InventorySaveData data;
+			try {
+				data = bf.Deserialize (file) as InventorySaveData; //Read from inventory save file
+			} finally {
+				file.Close ();
+			}
 
 			if (data != null) { // Load data was successful
 				// Update inventory map (mCurrInventoryMap) from the saved items

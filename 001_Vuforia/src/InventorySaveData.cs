@@ -6,11 +6,11 @@ using System.Collections.Generic;
 [Serializable()]
 public class InventorySaveData{
 
-	public int lastSaveTime {get; private set;}
+	public long lastSaveTime {get; private set;}
 	public List<InventoryItemSaveData> itemList;
 
 	public InventorySaveData(){
-		this.lastSaveTime = System.DateTime.Now.Millisecond;
+		this.lastSaveTime = System.DateTime.Now.Ticks;
 	}
 }
 

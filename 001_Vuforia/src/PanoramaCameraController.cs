@@ -177,7 +177,7 @@ public class PanoramaCameraController : MonoBehaviour
             float frameVelocity = Mathf.Lerp (scrollVelocity, 0, t);
 
             // We don't want to reach 0 and only reach epsilon in inertiaDuration sec.
-            if (t >= inertiaDuration)
+            if (t >= 1)
                 scrollVelocity = 0;
 
             transform.Translate(frameVelocity * Time.deltaTime, 0, 0);

@@ -119,9 +119,9 @@ public class SceneBedroom : MonoBehaviour
 
             DateTime lastHeatTime = GetHeatTime();
             TimeSpan Heat = now - lastHeatTime;
-            // Only the Hours component is used, not TotalHours, so whole days are dropped: 26 h
-            // elapsed counts as 2 h.
-            int hours = Heat.Hours;
+            // Whole hours away, days included: 26 h elapsed counts as 26 h. A tetrok never fed is
+            // not away.
+            int hours = lastHeatTime == DateTime.MinValue ? 0 : (int)Heat.TotalHours;
 
             // Hunger drops 0.1 and mood 0.05 per elapsed hour; 3 h turns hunger 0.8 into 0.5 and
             // mood 0.8 into 0.65.
@@ -136,6 +136,8 @@ public class SceneBedroom : MonoBehaviour
             CurrentCharacter.mood = diminMood;
             // Health is never decayed directly; it is always the mean of hunger and mood.
             CurrentCharacter.health = (diminHunger + diminMood) / 2;
+            // Each hour away counts once: the hourly tick in Update goes on from there
+            CurrentCharacter.lastHeatTime = lastHeatTime.AddHours(hours);
             saveCharacter(CurrentCharacter, j);
 
             if (CurrentCharacter.evolution != 0 && CurrentCharacter.isExcurtion == false && CurrentCharacter.sick == false)
@@ -222,8 +224,8 @@ public class SceneBedroom : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This branch runs every frame; the else part re-instantiates the ending video each frame
-        // after the first.
+        // This branch runs every frame; the else part hides the UI and shows the ending video once,
+        // when the ending is reached while the UI is still shown.
         if (CurrentCharacter.evolution == 4 && InventoryManager.Instance.GetItemQuantity(5100) == 1)
         {
             if (!instantiate)
@@ -239,7 +241,7 @@ public class SceneBedroom : MonoBehaviour
                 }
                 var video = Instantiate(Resources.Load("cyclopassFinit", typeof(GameObject))) as GameObject;
             }
-            else
+            else if (GameObject.Find("Actions"))
             {
                 GameObject.Find("Button Inventaire close").SetActive(false);
                 GameObject.Find("Scores").SetActive(false);
@@ -331,6 +333,7 @@ public class SceneBedroom : MonoBehaviour
                 if (DateTime.Compare(now, lastHeatTime) > 0 && CurrentCharacter.hunger > 0.1)
                 {
                     CurrentCharacter.hunger -= 0.1f;
+                    CurrentCharacter.health = (CurrentCharacter.hunger + CurrentCharacter.mood) / 2;
                     SetHeatTime();
                     CharactersManager.SaveCharacters();
                 }
@@ -569,8 +572,12 @@ public class SceneBedroom : MonoBehaviour
     {
         GameObject.Find("coffre").GetComponent<Animator>().SetBool("cache", false);
         var load = Instantiate(Resources.Load(CurrentCharacter.id + "-level-" + evol, typeof(GameObject))) as GameObject;
-        GameObject.FindGameObjectWithTag("MOUCHES").GetComponent<AudioSource>().volume = 0f;
-        GameObject.FindGameObjectWithTag("MOUCHES").SetActive(false);
+        // The flies are already off after an earlier evolution.
+        if (GameObject.FindGameObjectWithTag("MOUCHES"))
+        {
+            GameObject.FindGameObjectWithTag("MOUCHES").GetComponent<AudioSource>().volume = 0f;
+            GameObject.FindGameObjectWithTag("MOUCHES").SetActive(false);
+        }
         instantiate = true;
     }
 }

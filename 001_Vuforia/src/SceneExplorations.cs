@@ -17,6 +17,7 @@ public class SceneExplorations : MonoBehaviour
     /// </summary>
     private static List<CharactersItem> e_characters = new List<CharactersItem>();
     private List<CharactersItem> nse_characters = new List<CharactersItem>();
+    private CharactersItem nse_enemy = new CharactersItem();
     private DateTime cocon;
     private bool isCocon;
 
@@ -31,6 +32,7 @@ public class SceneExplorations : MonoBehaviour
             if (e_item.CurrentPosition == this.transform.name && e_item.isCapture == false)
             {
                 enemy = e_item;
+                nse_enemy = e_item;
             }
             if (e_item.evolution != 0 && e_item.isExcurtion == false && e_item.sick == false)
             {
@@ -111,7 +113,7 @@ public class SceneExplorations : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Resets enemy every frame; nse_characters keeps the picks for Affronter.
+        // Resets enemy every frame; nse_characters and nse_enemy keep the picks for Affronter.
         enemy = new CharactersItem();
         e_characters = new List<CharactersItem>();
     }
@@ -151,7 +153,7 @@ public class SceneExplorations : MonoBehaviour
             instance.transform.localPosition = new Vector3(positionx, -85f, 0f);
             instance.GetComponent<CharactersAsButton>().combat = true;
             // Each fighter button carries the enemy reference captured in Start.
-            instance.GetComponent<CharactersAsButton>().enemy = enemy;
+            instance.GetComponent<CharactersAsButton>().enemy = nse_enemy;
             positionx += 123;
         }
     }

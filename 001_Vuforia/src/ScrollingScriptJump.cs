@@ -63,6 +63,10 @@ public class ScrollingScriptJump : MonoBehaviour {
 	
 		movement *= Time.deltaTime;
 		transform.Translate(movement);
+		if (!isLooping)
+		{
+			cameraPrevY = camera.transform.position.y;
+		}
 
 		// Boucle
 		if (isLooping)
@@ -115,7 +119,7 @@ public class ScrollingScriptJump : MonoBehaviour {
 				if (firstChild.position.y < Camera.main.transform.position.y - 15) {
 					Transform lastChild = backgroundPart.LastOrDefault();
 					Vector3 lastPosition = lastChild.transform.position;
-					Vector3 lastSize = (lastChild.GetComponent<Renderer>().bounds.max - lastChild.GetComponent<Renderer>().bounds.min);
+					Vector3 lastSize = (lastChild.GetComponentInChildren<Renderer>().bounds.max - lastChild.GetComponentInChildren<Renderer>().bounds.min);
 
 					if(firstChild.name!="motif" && firstChild.name != "tableau")
 					{

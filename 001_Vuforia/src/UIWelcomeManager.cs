@@ -20,6 +20,8 @@ public class UIWelcomeManager: MonoBehaviour {
 
 	private static string[] tetrokIds = new string[3]{"cyclopass","narborok","kryzelyf"};
 
+	private UIMessagePanel.VisibilityChangedDelegate mVisibilityHandler;
+
 	void Start () {
 		int displayAnimCount = PlayerPrefs.GetInt (WELCOME_MSG_PREF, 0);
 
@@ -45,7 +47,7 @@ public class UIWelcomeManager: MonoBehaviour {
 
 		// Any message panel becoming visible disables the button. Hiding it re-enables the button,
 		// or removes it once all three tetroks are unlocked.
-		UIMessagePanel.onVisibilityChanged += delegate(bool isVisible) {
+		mVisibilityHandler = delegate(bool isVisible) {
 			if (!showWelcomeBtn) {
 				return;
 			}
@@ -58,11 +60,17 @@ public class UIWelcomeManager: MonoBehaviour {
 				showWelcomeBtn.interactable = true;
 			}
 		};
+		UIMessagePanel.onVisibilityChanged += mVisibilityHandler;
 
 		if (displayAnimCount < WELCOME_MSG_MAX_DISPLAY_COUNT) {
 			StartCoroutine (ShowPanelDelayed (welcomeMsgPanel, WELCOME_MSG_STR_ID));
 			PlayerPrefs.SetInt (WELCOME_MSG_PREF, ++displayAnimCount);
 		}
+	}
+
+	// The handler goes with this manager, so handlers don't pile up on the static event.
+	void OnDestroy () {
+		UIMessagePanel.onVisibilityChanged -= mVisibilityHandler;
 	}
 
 	IEnumerator ShowPanelDelayed(UIWelcomeMessagePanel msgPanel, string textId){

@@ -699,5 +699,13 @@ public class combat : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         actif = true;
 
         GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+
+        // A counterattack that empties the player's bar ends the fight at once, as a release
+        // would: the loss is resolved by OnPointerUp.
+        if (ObjectBarreDeSanteChar.GetComponent<Scrollbar>().size <= 0)
+        {
+            dejaActif = true;
+            OnPointerUp(null);
+        }
     }
 }

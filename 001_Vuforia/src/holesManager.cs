@@ -59,8 +59,14 @@ public class holesManager : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             file = File.Open(destination, FileMode.Open);
-            curHolesItems = bf.Deserialize(file) as List<holesItems>;
-            file.Close();
+            try
+            {
+                curHolesItems = bf.Deserialize(file) as List<holesItems>;
+            }
+            finally
+            {
+                file.Close();
+            }
         }
         // Nouveaux arrivants
         else

@@ -54,11 +54,11 @@ public class radio : MonoBehaviour {
             if (PlayerPrefs.HasKey("radioTime"+decors))
             {
                 // radioTime becomes one hour after the last recorded play. On the very first use
-                // it is simply now, so neither check below passes and that first click is refused.
+                // it is long past, so the first check below allows the play.
                 radioTime = Convert.ToDateTime(PlayerPrefs.GetString("radioTime"+decors)).AddHours(1);
             }
             else {
-                radioTime = System.DateTime.Now;
+                radioTime = System.DateTime.MinValue;
                 PlayerPrefs.SetString("radioTime" + decors, System.DateTime.Now.ToString());
             }
 

@@ -44,6 +44,9 @@ public class savon : MonoBehaviour {
                     mousse.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,1f);
                     mousse.GetComponent<AudioSource>().volume = (1);
                     player.GetComponent<Animator>().SetBool("lave", true);
+                // A wash still running stops, so the new one lasts its five seconds and the
+                // reward is given once.
+                StopAllCoroutines();
                 StartCoroutine(finLave());
 
                 scene.changementLavage();

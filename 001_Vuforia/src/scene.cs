@@ -137,10 +137,10 @@ public class scene : MonoBehaviour {
         }
         // changement de la faim et de l'humeur à l'allumage du jeu
         System.DateTime heatTime = GetHeatTime();
-        // Only the Hours component counts, so a gap of 1 day 3 hours gives 3, not 27, and hours
-        // past a full day are dropped.
+        // Whole hours count, days included, so a gap of 1 day 3 hours gives 27. A tetrok never fed
+        // is not away.
         System.TimeSpan diff2 = now - heatTime;
-        int hours2 = diff2.Hours;
+        int hours2 = heatTime == System.DateTime.MinValue ? 0 : (int)diff2.TotalHours;
         // Example: 5 hours away with hunger 0.8 and mood 0.6 gives hunger 0.3 and mood 0.35, so
         // health becomes 0.325.
         float newHunger = CurrentCharacter.hunger - hours2 * 0.1f;
@@ -202,9 +202,8 @@ public class scene : MonoBehaviour {
                 // Above 450, kryzelyf spends a cocoon period before its level 3 form appears.
                 if (CurrentCharacter.level > 450f && CurrentCharacter.id == "kryzelyf") {
                     if (PlayerPrefs.HasKey("KryzelyfCocon")) {
-                        // A stored start time only adds one minute. The twelve hour window exists
-                        // only on the run that first writes the key.
-                        this.cocon = System.Convert.ToDateTime(PlayerPrefs.GetString("KryzelyfCocon")).AddMinutes(1);
+                        // The cocoon lasts twelve hours from the stored start time.
+                        this.cocon = System.Convert.ToDateTime(PlayerPrefs.GetString("KryzelyfCocon")).AddHours(12);
                     }
                     else {
                         this.cocon = System.DateTime.Now.AddHours(12);

@@ -41,15 +41,15 @@ public class camera_scene : MonoBehaviour {
 
 		// With no player, the camera keeps its position.
 		if (GameObject.FindGameObjectWithTag ("Player")) {
-			// The check uses the player's raw x, so the offset applies only inside the borders.
-			if (player.position.x < -myBorder) {
+			// The check uses the player's x plus the offset, so the camera stops at the borders.
+			if (player.position.x + this.myPos.x < -myBorder) {
 				var X = -myBorder;
 
 				var myPos = this.transform.position;
 				myPos.x = X;
 
 				this.transform.position = myPos;
-			} else if (player.position.x > myBorder) {
+			} else if (player.position.x + this.myPos.x > myBorder) {
 				var X = myBorder;
 
 				var myPos = this.transform.position;
